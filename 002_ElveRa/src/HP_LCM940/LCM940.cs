@@ -4,12 +4,10 @@ using System.IO;
 using System.IO.Ports;
 using System.Windows.Forms;
 
-using CommonClass;
 using Displaymodule;
 using HP_LCM940BASESet;
 using HP_LCM940ADVSet;
 using HP_LCM940EVENT;
-using ListVoidBill;
 namespace HP_LCM940
 {
     public class LCM940
@@ -33,8 +31,17 @@ namespace HP_LCM940
         private System.Windows.Forms.PictureBox ColorSet;
         private System.Windows.Forms.PictureBox AdvSet;
         private System.Windows.Forms.FlowLayoutPanel flowLayoutPanel1;
-        private LCM940Display LM940device;
+        private LCM960Display LM940device;
         #endregion
+
+        public LCM940(LCM960Display device, System.Windows.Forms.Panel PANEL, System.Windows.Forms.FlowLayoutPanel FLOWPANEL, System.ComponentModel.ComponentResourceManager FormResources)
+        {
+            LM940device = device;
+            panel = PANEL;
+            flowLayoutPanel1 = FLOWPANEL;
+            resources = FormResources;
+            InitializeComponent();
+        }
 
         /// <summary>
         /// panel, resources and LM940device must be assigned before this runs, because they are

@@ -53,9 +53,9 @@ namespace HP_LCM940ADVSet
 		public Label[] FileName;
 		public Button[] DeleteButton;
 
-        private Displaymodule.LCM940Display LM940device;
+        private Displaymodule.LCM960Display LM940device;
 
-        public LCM940ADVSet(Displaymodule.LCM940Display device, TabControl TABCTRL, ComponentResourceManager FormResources)
+        public LCM940ADVSet(Displaymodule.LCM960Display device, TabControl TABCTRL, ComponentResourceManager FormResources)
         {
             resources = FormResources;
             tabControl = TABCTRL;

@@ -22,14 +22,14 @@ namespace HP_LCM940EVENT
         //
         public System.IO.Ports.SerialPort serialPort1;
         //
-        private Displaymodule.LCM940Display LM940device;
+        private Displaymodule.LCM960Display LM940device;
 
         /// <summary>
         /// Everything the form needs is passed in here, so the handlers below depend on the
         /// caller's setting objects and resources rather than their own. The serial port is created
         /// with DTR enabled, and `CommonCOM` is created here as well.
         /// </summary>
-        public LCM940EVENT(Displaymodule.LCM940Display device , ConnectionSetting pConnectSet,HP_LCM940BASESet.LCM940BASESet pBasicSetting,HP_LCM940ADVSet.LCM940ADVSet pAdvancedSetting ,System.ComponentModel.ComponentResourceManager FormResources)
+        public LCM940EVENT(Displaymodule.LCM960Display device , ConnectionSetting pConnectSet,HP_LCM940BASESet.LCM940BASESet pBasicSetting,HP_LCM940ADVSet.LCM940ADVSet pAdvancedSetting ,System.ComponentModel.ComponentResourceManager FormResources)
         {
 
             this.LM940device = device;

@@ -2123,6 +2123,51 @@ namespace MeldeVio
             return true;
         }
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
+        public bool SendText(SerialPort serialPort, string COMName, int BaudRate, string Text)
+        {
+            int i32BuffSize;
+            // Text holds two hex digits per byte; anything that is not hex is not sent.
+            byte[] Cmd_textbuff = new byte[Text.Length / 2];
+            for (int i = 0; i < Cmd_textbuff.Length; i++)
+            {
+                if (!byte.TryParse(Text.Substring(i * 2, 2), System.Globalization.NumberStyles.AllowHexSpecifier, null, out Cmd_textbuff[i]))
+                    return false;
+            }
+
+            serialPort.PortName = COMName;
+            if (BaudRate == 0)
+            {
+                serialPort.BaudRate = 9600;
+            }
+            else
+            {
+                serialPort.BaudRate = 19200;
+            }
+
+            if (this.CheckComPort(serialPort, true) == false)
+            {
+                if (serialPort.IsOpen)
+                    serialPort.Close();
+                return false;
+            }
+            else
+                serialPort.Open();
+
+            i32BuffSize = serialPort.BytesToRead;
+            if (i32BuffSize > 0)
+            {
+                byte[] buff = new byte[i32BuffSize];
+                serialPort.Read(buff, 0, i32BuffSize);
+            }
+
+            serialPort.Write(Cmd_textbuff, 0, Cmd_textbuff.Length);
+            while (serialPort.BytesToWrite != 0) ;
+
+            if (serialPort.IsOpen)
+                serialPort.Close();
+            return true;
+        }
+        [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
         public bool ImageFilePreview(SerialPort serialPort, string COMName, int BaudRate, ProgressBar SGprogressBar, byte[] VFDWriteBuff)
         {
             // A preview sends one 1280-byte image, one progress step per byte.
