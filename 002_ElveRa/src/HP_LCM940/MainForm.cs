@@ -45,10 +45,8 @@ namespace HP_LCM940
             LM940device = new Displaymodule.LCM960Display();
             LCM940Page = new LCM940(LM940device, panel1, flowLayoutPanel1, resources);
 
-            string[] ports = SerialPort.GetPortNames();
-            if (args.Length > 0)
-                LCM940Page.ConnectSet.ComPort.Text = args[0];
-            else if (ports.Length > 0)
+            string[] ports = args.Length > 0 ? args : SerialPort.GetPortNames();
+            if (ports.Length > 0)
                 LCM940Page.ConnectSet.ComPort.Text = ports[0];
         }
     }

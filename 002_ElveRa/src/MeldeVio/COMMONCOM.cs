@@ -2125,7 +2125,6 @@ namespace MeldeVio
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
         public bool SendText(SerialPort serialPort, string COMName, int BaudRate, string Text)
         {
-            int i32BuffSize;
             // Text holds two hex digits per byte; anything that is not hex is not sent.
             byte[] Cmd_textbuff = new byte[Text.Length / 2];
             for (int i = 0; i < Cmd_textbuff.Length; i++)
@@ -2134,37 +2133,16 @@ namespace MeldeVio
                     return false;
             }
 
-            serialPort.PortName = COMName;
-            if (BaudRate == 0)
-            {
-                serialPort.BaudRate = 9600;
-            }
-            else
-            {
-                serialPort.BaudRate = 19200;
-            }
-
+            EnterFunction(serialPort, COMName, BaudRate);
             if (this.CheckComPort(serialPort, true) == false)
             {
-                if (serialPort.IsOpen)
-                    serialPort.Close();
+                ExitFunction(serialPort);
                 return false;
             }
-            else
-                serialPort.Open();
-
-            i32BuffSize = serialPort.BytesToRead;
-            if (i32BuffSize > 0)
-            {
-                byte[] buff = new byte[i32BuffSize];
-                serialPort.Read(buff, 0, i32BuffSize);
-            }
-
-            serialPort.Write(Cmd_textbuff, 0, Cmd_textbuff.Length);
-            while (serialPort.BytesToWrite != 0) ;
-
-            if (serialPort.IsOpen)
-                serialPort.Close();
+            serialPort.Open();
+            ClearComPortBuff(serialPort);
+            ComPortWrite(serialPort, Cmd_textbuff, 0, Cmd_textbuff.Length);
+            ExitFunction(serialPort);
             return true;
         }
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
