@@ -7,6 +7,7 @@ cd "$(dirname "$0")/.."
 dotnet build ElveRa.csproj -nologo -v q
 mkdir -p obj
 gcc -shared -fPIC -o obj/ptyshim.so stubs/ptyshim.c -ldl
+rm -f obj/display.log
 python3 stubs/display.py > obj/display.log &
 stand=$!
 trap 'kill $stand' EXIT
