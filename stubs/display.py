@@ -29,6 +29,8 @@ class Display:
                             (12, b"EPSON")]
         self.commandset = 9
         self.settings = {1: 3, 2: 0, 3: 0}
+        # The settings block that 1D 49 15 03 stores and 15 02 reads back; it starts with 'W'.
+        self.block = b"W"
         self.lines = {1: self.line("WELCOME"), 2: self.line("")}
         self.types = {1: 0, 2: 0}
         self.standby = [0, 0, 0]
@@ -75,12 +77,19 @@ class Display:
     def ack(self):
         self.write(b"\xaa")
 
-    def listing(self, selected, entries, separator):
-        # selected id, then per entry id [0D] name 0A, the last ending 0B instead.
+    def listing(self, selected, entries):
+        # selected id, then per entry id name 0A, the last ending 0B instead.
         out = bytearray([selected])
         for i, (ident, name) in enumerate(entries):
-            out += bytes([ident]) + separator + name + (b"\x0b" if i == len(entries) - 1 else b"\x0a")
+            out += bytes([ident]) + name + (b"\x0b" if i == len(entries) - 1 else b"\x0a")
         return bytes(out)
+
+    def codepage_records(self):
+        # Per code page id 0D name 0A, then the display's state record: the selected id, 0D, the
+        # selected name, 0B.
+        names = dict(self.codepages)
+        return [bytes([ident]) + b"\x0d" + name + b"\x0a" for ident, name in self.codepages] + \
+            [bytes([self.codepage]) + b"\x0d" + names.get(self.codepage, b"") + b"\x0b"]
 
     def blocks(self, count):
         data = bytearray()
@@ -105,6 +114,15 @@ class Display:
         if cmd == 0x04:
             self.log("get firmware version: %s" % self.firmware)
             self.write(self.firmware.encode("ascii"))
+        elif cmd == 0x70:
+            # The older code page list query: no selection byte first, and each record waits for
+            # the program's 0xAA before the next is sent; the 0xAA after the last one ends it.
+            self.log("get code page list, older query")
+            for record in self.codepage_records():
+                self.write(record)
+                if self.byte(1.0) != 0xAA:
+                    self.log("code page list stopped: no 0xAA")
+                    return
         elif cmd == 0xA8:
             self.query(self.byte())
         elif cmd == 0xA9:
@@ -115,10 +133,10 @@ class Display:
     def query(self, sub):
         if sub == 0x04:
             self.log("get code page list")
-            self.write(self.listing(self.codepage, self.codepages, b"\x0d"))
+            self.write(bytes([self.codepage]) + b"".join(self.codepage_records()))
         elif sub == 0x05:
             self.log("get command set list")
-            self.write(self.listing(self.commandset, self.commandsets, b""))
+            self.write(self.listing(self.commandset, self.commandsets))
         elif sub == 0x07:
             n = self.byte()
             self.log("get welcome line %s" % n)
@@ -162,6 +180,9 @@ class Display:
         if sub == 0x01:
             self.log("settings block: start")
             self.write(b"LCM940")
+        elif sub == 0x02:
+            self.log("settings block: read %d bytes" % len(self.block))
+            self.write(self.block.ljust(248, b"\x00"))
         elif sub == 0x03:
             data = bytearray()
             while True:
@@ -171,6 +192,7 @@ class Display:
                 data += more
             self.log("settings block: %d bytes" % len(data))
             if data.endswith(b"\x00"):
+                self.block = data[:-1]
                 self.ack()
         elif sub == 0x1F:
             self.log("settings block: end")

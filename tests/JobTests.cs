@@ -63,7 +63,7 @@ namespace Tests
                 Assert.Equal("WELCOME", ui.Basic.Line1_String.Text.TrimEnd());
                 // Six digits from the display are scaled by ten.
                 Assert.Equal("1600000", ui.Basic.Firmversion.Text);
-                Assert.Equal(new[] { "CP-437", "Katakana", "CP-1252", "CP-1258" }, ui.Basic.Ifont.Items.Cast<string>());
+                Assert.Equal(new[] { "CP-437", "Katakana", "CP-1252", "CP-1258", "CP-866" }, ui.Basic.Ifont.Items.Cast<string>());
                 Assert.Equal("CP-437", ui.Basic.Ifont.Text);
                 Assert.Equal("ULTIMATE", ui.Advanced.Command.Text);
                 Assert.Equal(0, ui.Advanced.standby.SelectedIndex);
@@ -143,7 +143,7 @@ namespace Tests
             {
                 Ui.Click(ui.Basic.Reload);
                 Assert.Contains("get code page list", ui.Log);
-                Assert.Equal(4, ui.Basic.Ifont.Items.Count);
+                Assert.Equal(5, ui.Basic.Ifont.Items.Count);
                 Assert.Equal("1600000", ui.Basic.Firmversion.Text);
                 Assert.True(ui.Basic.Reload.Enabled);
             }
@@ -161,7 +161,7 @@ namespace Tests
                 Assert.Contains("Update Finish !! LCM will restart!!", ui.Said);
                 Assert.Contains("code page tables: 15360 bytes", ui.Log);
                 Assert.Contains("compound word table F4 stored as CP-932", ui.Log);
-                Assert.Superset(new[] { "CP-950", "CP-936", "CP-949" }.ToHashSet(), ui.Basic.Ifont.Items.Cast<string>().ToHashSet());
+                Assert.Equal(new[] { "CP-437", "Katakana", "CP-1252", "CP-1258", "CP-866", "CP-950", "CP-936", "CP-949", "CP-932" }, ui.Basic.Ifont.Items.Cast<string>());
             }
         }
 

@@ -30,10 +30,10 @@ namespace Tests
             {
                 Ui.Click(ui.Basic.Reload);
                 var list = ui.Form.LM940device.codepagelistdata;
-                Assert.Equal(6, list.Count);
+                Assert.Equal(7, list.Count);
                 Assert.Equal(new byte[] { 0, 0x0D, (byte)'C', (byte)'P', (byte)'-', (byte)'4', (byte)'3', (byte)'7', 0x0A }, list[0]);
-                Assert.Equal(0x0B, list[4].Last());
-                Assert.Equal(new byte[] { 0 }, list[5]);
+                Assert.Equal(0x0B, list[5].Last());
+                Assert.Equal(new byte[] { 0 }, list[6]);
             }
         }
 
@@ -131,13 +131,34 @@ namespace Tests
         }
 
         [Fact]
-        public void SettingBlockIsSentOnOlderFirmware()
+        public void SettingBlockWrittenIsReadBack()
         {
             using (var ui = new Ui())
             {
-                Assert.True(ui.Form.LM940device.downloadallSetvalue(ui.Port, 9600, new byte[] { 3, 1, 2 }));
-                ui.Until(() => ui.Log.Contains("settings block: end"), 3000);
-                Assert.Contains("settings block: 4 bytes", ui.Log);
+                var block = new byte[] { 0x57, 1, 2, 3, 4, 5 };
+                Assert.True(ui.Form.LM940device.downloadallSetvalue(ui.Port, 9600, block));
+                Assert.Contains("settings block: 7 bytes", ui.Log);
+                var read = new byte[248];
+                Assert.True(ui.Form.LM940device.getallsetvalue(ui.Port, 9600, ref read, 1000));
+                Assert.Equal(block.Concat(new byte[242]), read);
+            }
+        }
+
+        [Fact]
+        public void OlderFirmwareObtainsTheCodepageListByTheOlderQuery()
+        {
+            using (var ui = new Ui("0150000"))
+            {
+                Assert.True(ui.Form.LM940device.setCodepagevalue(ui.Port, 9600, 16));
+                Ui.Click(ui.Connect.GetSetVFD);
+                Assert.Equal("Device Information Successfully Retrieved", ui.Said.Last());
+                Assert.Contains("get code page list, older query", ui.Log);
+                Assert.DoesNotContain("get code page list", ui.Log);
+                // No selection byte is added, so the state record is last and the loop to Count-2
+                // leaves out the last code page.
+                Assert.Equal(new[] { "CP-437", "Katakana", "CP-1252", "CP-1258" }, ui.Basic.Ifont.Items.Cast<string>());
+                Assert.Equal("CP-1252", ui.Basic.Ifont.Text);
+                Assert.Equal("WELCOME", ui.Basic.Line1_String.Text.TrimEnd());
             }
         }
     }
