@@ -6,20 +6,24 @@ display's state in memory and answers the serial requests that the program sends
 behavior classes and COMMONCOM wait for them. Each request and the screen's text are logged on
 standard output. It runs until it is stopped.
 
-    python3 stubs/display.py [--firmware DIGITS]
+    python3 stubs/display.py [--firmware DIGITS] [--split]
+
+With --split each reply's first byte goes out alone, a moment before the rest, as on a slow line.
 """
 import os
 import pty
 import select
 import sys
+import time
 import tty
 
 BLOCK = 256
 
 
 class Display:
-    def __init__(self, firmware):
+    def __init__(self, firmware, split=False):
         self.firmware = firmware
+        self.split = split
         self.codepages = [(0, b"CP-437"), (1, b"Katakana"), (16, b"CP-1252"),
                           (30, b"CP-1258"), (17, b"CP-866")]
         self.codepage = 0
@@ -72,7 +76,12 @@ class Display:
         return None if data is None else data[0]
 
     def write(self, data):
-        os.write(self.master, bytes(data))
+        data = bytes(data)
+        if self.split and len(data) > 1:
+            os.write(self.master, data[:1])
+            time.sleep(0.1)
+            data = data[1:]
+        os.write(self.master, data)
 
     def ack(self):
         self.write(b"\xaa")
@@ -256,9 +265,9 @@ class Display:
 
 if __name__ == "__main__":
     firmware = "160000"
-    if len(sys.argv) > 2 and sys.argv[1] == "--firmware":
-        firmware = sys.argv[2]
+    if "--firmware" in sys.argv[1:-1]:
+        firmware = sys.argv[sys.argv.index("--firmware") + 1]
     try:
-        Display(firmware).run()
+        Display(firmware, "--split" in sys.argv).run()
     except KeyboardInterrupt:
         pass

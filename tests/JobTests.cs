@@ -68,6 +68,14 @@ namespace Tests
                 Assert.Equal("ULTIMATE", ui.Advanced.Command.Text);
                 Assert.Equal(0, ui.Advanced.standby.SelectedIndex);
             }
+            // On a slow line the first byte of a reply arrives alone; here it is the selected code
+            // page 11, 0x0B, the byte that ends the list.
+            using (var ui = new Ui(split: true))
+            {
+                Assert.True(ui.Form.LM940device.setCodepagevalue(ui.Port, 9600, 11));
+                Ui.Click(ui.Connect.GetSetVFD);
+                Assert.Equal("Device Information Successfully Retrieved", ui.Said.Last());
+            }
         }
 
         [Fact]

@@ -145,6 +145,20 @@ namespace Tests
         }
 
         [Fact]
+        public void NewerFirmwareSendsALineThatLacksItsEndMark()
+        {
+            using (var ui = new Ui())
+            {
+                Ui.Click(ui.Connect.GetSetVFD);
+                // Line 1 ends with the first byte of its AA 00 mark and no more.
+                var data = new byte[28];
+                new byte[] { 0x48, 0, 0x49, 0, 0xAA }.CopyTo(data, 23);
+                Assert.True(ui.Form.LM940device.downloadallSetvalue(ui.Port, 9600, data));
+                Assert.StartsWith("set welcome line 1: 'HI", ui.Log.First(l => l.StartsWith("set welcome line 1")));
+            }
+        }
+
+        [Fact]
         public void OlderFirmwareObtainsTheCodepageListByTheOlderQuery()
         {
             using (var ui = new Ui("0150000"))

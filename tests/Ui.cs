@@ -30,11 +30,12 @@ namespace Tests
         public readonly MainForm Form;
 
         /// <param name="silent">a bare pseudo-terminal that never answers, in place of the stand-in</param>
-        public Ui(string firmware = "160000", bool silent = false)
+        /// <param name="split">the stand-in sends the first byte of each reply alone, as a slow line does</param>
+        public Ui(string firmware = "160000", bool silent = false, bool split = false)
         {
             string args = silent
                 ? "-c \"import os,pty,time,tty;m,s=pty.openpty();tty.setraw(s);print(os.ttyname(s),flush=True);time.sleep(300)\""
-                : "\"" + Path.Combine(Root, "stubs", "display.py") + "\" --firmware " + firmware;
+                : "\"" + Path.Combine(Root, "stubs", "display.py") + "\" --firmware " + firmware + (split ? " --split" : "");
             stand = Process.Start(new ProcessStartInfo("python3", args) { RedirectStandardOutput = true, UseShellExecute = false });
             stand.OutputDataReceived += (s, e) => { if (e.Data != null) lock (log) log.Add(e.Data); };
             stand.BeginOutputReadLine();

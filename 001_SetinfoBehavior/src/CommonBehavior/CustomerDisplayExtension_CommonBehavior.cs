@@ -26,7 +26,7 @@ namespace CommonBehavior
         {
             // Each command opens its own port and closes it again, so the port must be free and
             // not held open by another instance when this runs.
-            SerialPort serialport = new SerialPort(portname, baudrate);
+            using SerialPort serialport = new SerialPort(portname, baudrate);
 
             // Two-byte reset command sent fire-and-forget; no reply is read, so failure shows only
             // as an exception from Open or Write.
@@ -59,7 +59,7 @@ namespace CommonBehavior
         /// <param name="baudrate"></param>
         public void cleardisplay(string portname, int baudrate)
         {
-            SerialPort serialport = new SerialPort(portname, baudrate);
+            using SerialPort serialport = new SerialPort(portname, baudrate);
 
             // Write-only like reset: nothing is read back, and the byte order here is what the
             // display receives.

@@ -157,13 +157,12 @@ namespace Displaymodule
                     return false;
                 }
 
-                // The first line starts at offset 23 and ends at the 0xAA 0x00 marker. Reading i +
-                // 1 needs that marker to be present before the end of the array, or the last index
-                // overflows.
+                // The first line starts at offset 23 and ends at the 0xAA 0x00 marker, or at a
+                // 0xAA that is the last byte.
                 int first_array_line_word_number = 0;
                 for (int i = 23; i < setdata.Length; i++)
                 {
-                    if (setdata[i] == 0xAA && setdata[i + 1] == 0x00)
+                    if (setdata[i] == 0xAA && (i + 1 == setdata.Length || setdata[i + 1] == 0x00))
                     {
                         break;
                     }
@@ -184,7 +183,7 @@ namespace Displaymodule
                 // 10-byte first line it starts at 23 + 10 + 2 = 35.
                 for (int i = 23 + first_array_line_word_number + 2; i < setdata.Length; i++)
                 {
-                    if (setdata[i] == 0xAA && setdata[i + 1] == 0x00)
+                    if (setdata[i] == 0xAA && (i + 1 == setdata.Length || setdata[i + 1] == 0x00))
                     {
                         break;
                     }
@@ -250,10 +249,15 @@ namespace Displaymodule
                 byte[] firstwelcomemessage = new byte[128];
                 byte[] secondwelcomemessage = new byte[128];
 
-                // Message read results are ignored. On failure the zeroed buffers stop the loops
-                // at once, leaving those buffer bytes unchanged.
-                getWelcomemessage(portname, baudrate, firstwelcomemessage, 1, 1000);
-                getWelcomemessage(portname, baudrate, secondwelcomemessage, 2, 1000);
+                if (!getWelcomemessage(portname, baudrate, firstwelcomemessage, 1, 1000))
+                {
+                    return false;
+                }
+
+                if (!getWelcomemessage(portname, baudrate, secondwelcomemessage, 2, 1000))
+                {
+                    return false;
+                }
 
                 int end_firstwelcomemessage_textnumber = 0;
 

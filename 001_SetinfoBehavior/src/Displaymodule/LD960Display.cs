@@ -185,11 +185,11 @@ namespace Displaymodule
                 }
 
                 int first_array_line_word_number = 0;
-                // Line 1 text runs from 37 up to the 0xAA 0x00 marker, which must appear before
-                // the last byte.
+                // Line 1 text runs from 37 up to the 0xAA 0x00 marker, or up to a 0xAA that is the
+                // last byte.
                 for (int i = 37; i < setdata.Length; i++)
                 {
-                    if (setdata[i] == 0xAA && setdata[i + 1] == 0x00)
+                    if (setdata[i] == 0xAA && (i + 1 == setdata.Length || setdata[i + 1] == 0x00))
                     {
                         break;
                     }
@@ -210,7 +210,7 @@ namespace Displaymodule
                 // 6-byte line 1 that is 37 + 6 + 2 = 45.
                 for (int i = 37 + first_array_line_word_number + 2; i < setdata.Length; i++)
                 {
-                    if (setdata[i] == 0xAA && setdata[i + 1] == 0x00)
+                    if (setdata[i] == 0xAA && (i + 1 == setdata.Length || setdata[i + 1] == 0x00))
                     {
                         break;
                     }
@@ -304,8 +304,15 @@ namespace Displaymodule
                 byte[] firstwelcomemessage = new byte[128];
                 byte[] secondwelcomemessage = new byte[128];
 
-                getWelcomemessage(portname, baudrate, firstwelcomemessage, 1, 1000);
-                getWelcomemessage(portname, baudrate, secondwelcomemessage, 2, 1000);
+                if (!getWelcomemessage(portname, baudrate, firstwelcomemessage, 1, 1000))
+                {
+                    return false;
+                }
+
+                if (!getWelcomemessage(portname, baudrate, secondwelcomemessage, 2, 1000))
+                {
+                    return false;
+                }
 
                 int end_firstwelcomemessage_textnumber = 0;
 

@@ -151,8 +151,15 @@ namespace Displaymodule
             {
                 byte[] welcommessage1 = new byte[128];
                 byte[] welcommessage2 = new byte[128];
-                getWelcomemessage(portname, baudrate, welcommessage1, 1, 1000);
-                getWelcomemessage(portname, baudrate, welcommessage2, 2, 1000);
+                if (!getWelcomemessage(portname, baudrate, welcommessage1, 1, timeout))
+                {
+                    return false;
+                }
+
+                if (!getWelcomemessage(portname, baudrate, welcommessage2, 2, timeout))
+                {
+                    return false;
+                }
                 int welcommessage1lengh = 0;
 
                 // Stops at the first 00 00 pair. A message that fills all 128 bytes makes i + 1

@@ -37,7 +37,7 @@ namespace GetinfoBehavior
                 listbuffer.Clear();
             }
 
-            SerialPort serialport = new SerialPort(portname, baudrate);
+            using SerialPort serialport = new SerialPort(portname, baudrate);
 
             byte[] cmd = { 0x1d, 0x49, 0xa8, 0x04 };
 
@@ -79,9 +79,9 @@ namespace GetinfoBehavior
                 {
                     count += serialport.Read(read_buffer, count, serialport.BytesToRead);
                     
-                    // The reply ends at a 0x0b that does not directly follow 0x0a; if the first
-                    // chunk is a single byte, count - 2 is -1 and indexing throws.
-                    if (read_buffer[count - 1] == 0x0b && read_buffer[count - 2] != 0x0a)
+                    // The reply ends at a 0x0b that does not directly follow 0x0a; a first chunk of
+                    // a single byte is never the end.
+                    if (count > 1 && read_buffer[count - 1] == 0x0b && read_buffer[count - 2] != 0x0a)
                     {
                         break;
                     }
@@ -163,7 +163,7 @@ namespace GetinfoBehavior
                 listbuffer.Clear();
             }
 
-            SerialPort serialport = new SerialPort(portname, baudrate);
+            using SerialPort serialport = new SerialPort(portname, baudrate);
 
             byte[] cmd = { 0x1d, 0x49, 0x70 };
 
@@ -203,15 +203,15 @@ namespace GetinfoBehavior
                 {
                     count += serialport.Read(read_buffer, count, serialport.BytesToRead);
                     
-                    // count > 0 does not protect count - 2: a one-byte first chunk still indexes
-                    // -1. The acknowledge is sent only when a chunk happens to end on LF, so an LF
-                    // in the middle of a chunk is not acknowledged.
-                    if ( count > 0 && read_buffer[count - 1] == 0x0a && read_buffer[count - 2] != 0x0a)
+                    // count > 1 keeps count - 2 inside the buffer. The acknowledge is sent only when
+                    // a chunk happens to end on LF, so an LF in the middle of a chunk is not
+                    // acknowledged.
+                    if ( count > 1 && read_buffer[count - 1] == 0x0a && read_buffer[count - 2] != 0x0a)
                     {
                         serialport.Write(buffer, 0, 1);
                     }
                     
-                    if ( count > 0 && read_buffer[count - 1] == 0x0b && read_buffer[count - 2] != 0x0a)
+                    if ( count > 1 && read_buffer[count - 1] == 0x0b && read_buffer[count - 2] != 0x0a)
                     {
                         // The final 0x0b is acknowledged as well before the loop exits.
                         serialport.Write(buffer, 0, 1);
@@ -292,7 +292,7 @@ namespace GetinfoBehavior
             }
 
 
-            SerialPort serialport = new SerialPort(portname, baudrate);
+            using SerialPort serialport = new SerialPort(portname, baudrate);
 
             byte[] cmd = { 0x1d, 0x49, 0xa8, 0x05 };
             // The buffer is smaller than in the codepage readers; replies over 512 bytes make Read
@@ -324,9 +324,8 @@ namespace GetinfoBehavior
                 {
                     count += serialport.Read(read_buffer, count, serialport.BytesToRead);
 
-                    // The same end test as the codepage list, which again throws when the first
-                    // chunk is a single byte.
-                    if (read_buffer[count - 1] == 0x0b && read_buffer[count - 2] != 0x0a)
+                    // The same end test as the codepage list.
+                    if (count > 1 && read_buffer[count - 1] == 0x0b && read_buffer[count - 2] != 0x0a)
                     {
                         break;
                     }
@@ -403,7 +402,7 @@ namespace GetinfoBehavior
                 return false;
             }
 
-            SerialPort serialport = new SerialPort(portname, baudrate);
+            using SerialPort serialport = new SerialPort(portname, baudrate);
 
             byte[] cmd = { 0x1d, 0x49, 0xa8, 0x07, 0x00 };
             // Line numbers above 255 are truncated to the low byte by the cast.
@@ -494,7 +493,7 @@ namespace GetinfoBehavior
         /// <returns>読込み／取得 おおよそ処理が行えたかどうかの判定値</returns>
         public bool getfirmwareversion(string portname, int baudrate, ref int version, int timeout, ref int readlength)
         {
-            SerialPort serialport = new SerialPort(portname, baudrate);
+            using SerialPort serialport = new SerialPort(portname, baudrate);
 
             byte[] cmd = { 0x1d, 0x49, 0x04 };
             byte[] read_buffer = new byte[30];
@@ -592,7 +591,7 @@ namespace GetinfoBehavior
         /// <returns>読込み／取得 おおよそ処理が行えたかどうかの判定値</returns>
         public bool getstandbymode(string portname, int baudrate, ref int mode, ref byte[] settime, int timeout)
         {
-            SerialPort serialport = new SerialPort(portname, baudrate);
+            using SerialPort serialport = new SerialPort(portname, baudrate);
 
             byte[] cmd = { 0x1d, 0x49, 0xa8, 0x08 };
             byte[] read_buffer = new byte[20];
@@ -677,7 +676,7 @@ namespace GetinfoBehavior
         /// <returns>読込み／取得 おおよそ処理が行えたかどうかの判定値</returns>
         public bool getwelcomemessagetypevalue(string portname, int baudrate, ref int type, int timeout)
         {
-            SerialPort serialport = new SerialPort(portname, baudrate);
+            using SerialPort serialport = new SerialPort(portname, baudrate);
 
             byte[] cmd = { 0x1d, 0x49, 0xa8, 0x09 };
             byte[] read_buffer = new byte[20];
@@ -753,7 +752,7 @@ namespace GetinfoBehavior
         public bool getscrollspeed(string portname, int baudrate, ref int speedmode, int timeout)
         {
 
-            SerialPort serialport = new SerialPort(portname, baudrate);
+            using SerialPort serialport = new SerialPort(portname, baudrate);
 
             byte[] cmd = { 0x1d, 0x49, 0xa8, 0x0b };
             byte[] read_buffer = new byte[20];
@@ -830,7 +829,7 @@ namespace GetinfoBehavior
         public bool getstandbylogovalue(string portname, int baudrate, ref int marqueetype, ref int start, ref int end, int timeout)
         {
 
-            SerialPort serialport = new SerialPort(portname, baudrate);
+            using SerialPort serialport = new SerialPort(portname, baudrate);
 
             byte[] cmd = { 0x1d, 0x49, 0xa8, 0x0a };
             byte[] read_buffer = new byte[20];
@@ -919,7 +918,7 @@ namespace GetinfoBehavior
                 return false;
             }
 
-            SerialPort serialport = new SerialPort(portname, baudrate);
+            using SerialPort serialport = new SerialPort(portname, baudrate);
 
             byte[] cmd = { 0x1b, 0xee };
             byte[] read_buffer = new byte[128];
@@ -1008,7 +1007,7 @@ namespace GetinfoBehavior
                 return false;
             }
 
-            SerialPort serialport = new SerialPort(portname, baudrate);
+            using SerialPort serialport = new SerialPort(portname, baudrate);
 
             byte[] cmd_first = { 0x1d, 0x49, 0x15, 0x01 };
             byte[] cmd_second = { 0x1d, 0x49, 0x15, 0x02 };
@@ -1062,11 +1061,15 @@ namespace GetinfoBehavior
             }
             while (serialport.BytesToRead <= 108);
 
-            // If more bytes arrived than buffer holds, nothing is read, and the check below then
-            // tests whatever buffer[0] already contained.
+            // If more bytes arrived than buffer holds, nothing is read and the call fails.
             if (serialport.BytesToRead <= buffer.Length)
             {
                 serialport.Read(buffer, 0, serialport.BytesToRead);
+            }
+            else
+            {
+                serialport.Close();
+                return false;
             }
 
             // The data reply must start with 0x57; otherwise the session is closed without sending
@@ -1117,7 +1120,7 @@ namespace GetinfoBehavior
                 return false;
             }
 
-            SerialPort serialport = new SerialPort(portname, baudrate);
+            using SerialPort serialport = new SerialPort(portname, baudrate);
 
             byte[] cmd = { 0x1b, 0xec };
 

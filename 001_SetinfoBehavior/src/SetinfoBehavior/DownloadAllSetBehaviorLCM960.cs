@@ -27,7 +27,7 @@ namespace SetinfoBehavior
         {
             // Start, data and end requests, as GetAllSettingLCM960 reads the same block: the start
             // request is answered with six id bytes, the data with 0xAA.
-            SerialPort _serial = new SerialPort(portname, baudrate);
+            using SerialPort _serial = new SerialPort(portname, baudrate);
 
             byte[] cmd_first = { 0x1d, 0x49, 0x15, 0x01 };
             byte[] cmd_second = { 0x1d, 0x49, 0x15, 0x03 };

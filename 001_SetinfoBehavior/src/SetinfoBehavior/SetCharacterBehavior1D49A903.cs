@@ -29,7 +29,7 @@ namespace SetinfoBehavior
         {
             // Opens its own port and sends the character set value as the single byte after the
             // four-byte header.
-            SerialPort _serial = new SerialPort(portname, baudrate);
+            using SerialPort _serial = new SerialPort(portname, baudrate);
          
 
             byte[] command1data = new byte[] { 0x1d, 0x49, 0xA9, 0x03, 0x00 };

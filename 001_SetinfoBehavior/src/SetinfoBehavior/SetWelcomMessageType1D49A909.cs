@@ -29,7 +29,7 @@ namespace SetinfoBehavior
 
             // Opens its own port for one five-byte command and closes it on every path after
             // opening.
-            SerialPort _serial = new SerialPort(portname, baudrate);
+            using SerialPort _serial = new SerialPort(portname, baudrate);
 
          
             byte[] command1data = new byte[] { 0x1d, 0x49, 0xA9, 0x09, 0x00 };

@@ -27,7 +27,7 @@ namespace SetinfoBehavior
 
             // The port opens at the current baud rate, and br_number is the new setting sent to
             // the display.
-            SerialPort _serial = new SerialPort(portname, baudrate);
+            using SerialPort _serial = new SerialPort(portname, baudrate);
 
      
             byte[] command1data = new byte[] { 0x1d, 0x49, 0xA9, 0x01, 0x00 };

@@ -30,7 +30,7 @@ namespace SetinfoBehavior
 
             // A new port is opened for each command and closed on every return after opening, so
             // callers must not hold the same port open.
-            SerialPort _serial = new SerialPort(portname, baudrate);
+            using SerialPort _serial = new SerialPort(portname, baudrate);
 
 
      

@@ -29,7 +29,7 @@ namespace SetinfoBehavior
 
             // Opens its own port, sends one five-byte command and expects a single 0xAA reply
             // byte.
-            SerialPort _serial = new SerialPort(portname, baudrate);
+            using SerialPort _serial = new SerialPort(portname, baudrate);
          
             byte[] command1data = new byte[] { 0x1d, 0x49, 0xA9, 0x05, 0x00 };
             byte[] responcedata1 = new byte[1];

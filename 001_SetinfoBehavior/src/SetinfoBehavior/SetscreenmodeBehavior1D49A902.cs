@@ -27,7 +27,7 @@ namespace SetinfoBehavior
         public bool screenmodeSetvalue(string portname, int baudrate, int sm_number)
         {
             // Opens its own port for one command and closes it before returning.
-            SerialPort _serial = new SerialPort(portname, baudrate);
+            using SerialPort _serial = new SerialPort(portname, baudrate);
 
 
 

@@ -28,7 +28,7 @@ namespace SetinfoBehavior
         {
             // The port is created before the settime check, so an invalid settime returns before
             // the port is opened.
-            SerialPort _serial = new SerialPort(portname, baudrate);
+            using SerialPort _serial = new SerialPort(portname, baudrate);
           
 
             byte[] command1data = new byte[] { 0x1d, 0x49, 0xA9, 0x08, 0x00, 0x00, 0x00 };

@@ -31,7 +31,7 @@ namespace SetinfoBehavior
 
             // Two-stage exchange: the header is sent and must be answered with 0xAA, then the text
             // is sent followed by two zero bytes, and that must also be answered with 0xAA.
-            SerialPort _serial = new SerialPort(portname, baudrate);
+            using SerialPort _serial = new SerialPort(portname, baudrate);
           
             // Bytes 4 and 5 are overwritten with the line index and type before sending.
             byte[] command1data = new byte[] { 0x1d, 0x49, 0xA9, 0x07, 0x01, 0x00 };

@@ -29,7 +29,7 @@ namespace SetinfoBehavior
         {
             // Each argument is cut to one byte, so values above 255 wrap around; for example 300
             // is sent as 44.
-            SerialPort _serial = new SerialPort(portname, baudrate);
+            using SerialPort _serial = new SerialPort(portname, baudrate);
 
 
             // The three bytes after the header are the marquee type, start and end, in that order.
