@@ -90,6 +90,16 @@ namespace Tests
         }
 
         [Fact]
+        public void ShowGraphicEntryReportsTheCommandSent()
+        {
+            using (var ui = new Ui())
+            {
+                var events = ui.Page.LCM940Event;
+                Assert.True(events.CommonCOM.ShowGraEnt(events.serialPort1, ui.Port, 0, 0, 0, 0));
+            }
+        }
+
+        [Fact]
         public void DamagedSettingFileIsRefusedAndChangesNothing()
         {
             using (var ui = new Ui())
@@ -121,12 +131,17 @@ namespace Tests
         }
 
         [Fact]
-        public void PortWithNoDisplayShowsItsMessage()
+        public void PortWithNoDisplayOrNoPortShowsItsMessage()
         {
             using (var ui = new Ui(silent: true))
             {
                 Ui.Click(ui.Connect.GetSetVFD);
                 Assert.Equal(new[] { "Fail to confirm device,please check the baudrate or device state and click obtain setting again.", "connect error." }, ui.Said);
+                // A port that can't be opened stops the load at its first message.
+                ui.Connect.ComPort.Text = "/dev/null/none";
+                Ui.Click(ui.Connect.GetSetVFD);
+                Assert.Equal(new[] { "The port is in an invalid state.", "connect error." }, ui.Said.Skip(2));
+                Assert.True(ui.Basic.Reload.Enabled);
             }
         }
 

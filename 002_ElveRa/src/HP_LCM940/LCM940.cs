@@ -400,7 +400,7 @@ namespace HP_LCM940
         #region 下載UNIC
         private void DownUniC_Click(object sender, System.EventArgs e)
         {
-            OpenFileDialog openFileDialog1 = new OpenFileDialog();
+            using OpenFileDialog openFileDialog1 = new OpenFileDialog();
 
             openFileDialog1.FileName = "";
             openFileDialog1.Filter = "Uincode File|*.unic";
@@ -430,7 +430,7 @@ namespace HP_LCM940
 
                 // The whole file is read into memory and handed to the download routine in one
                 // buffer.
-                FileStream fs = new FileStream(openFileDialog1.FileName, FileMode.Open);
+                using FileStream fs = new FileStream(openFileDialog1.FileName, FileMode.Open, FileAccess.Read);
                 byte[] FileData = new byte[fs.Length];
                 fs.Read(FileData, 0, (int)fs.Length);
                 fs.Close();

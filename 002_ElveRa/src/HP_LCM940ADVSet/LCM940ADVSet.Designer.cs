@@ -481,7 +481,7 @@ namespace HP_LCM940ADVSet
 		}
         private void InsFonFil_Click(object sender, System.EventArgs e)
 		{
-			OpenFileDialog fileDialog = new OpenFileDialog();
+			using OpenFileDialog fileDialog = new OpenFileDialog();
 			fileDialog.Filter = "Font Files(*.960)|*.960";
 			fileDialog.FileName = "";
 			fileDialog.ShowDialog();

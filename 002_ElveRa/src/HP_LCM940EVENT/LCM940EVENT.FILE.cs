@@ -73,7 +73,7 @@ namespace HP_LCM940EVENT
         //Function output file button click SaveFile
         public unsafe void SaveSetFile_Click()
         {
-            SaveFileDialog saveFileDialog1 = new SaveFileDialog();
+            using SaveFileDialog saveFileDialog1 = new SaveFileDialog();
             saveFileDialog1.FileName = "";
             saveFileDialog1.Filter = SettingFileFilter;
             if (saveFileDialog1.ShowDialog() != DialogResult.OK)
@@ -93,7 +93,7 @@ namespace HP_LCM940EVENT
         //Function input file button click LoadFile
         public void LoadSetFile_Click()
         {
-            OpenFileDialog openFileDialog1 = new OpenFileDialog();
+            using OpenFileDialog openFileDialog1 = new OpenFileDialog();
             openFileDialog1.FileName = "";
             openFileDialog1.Filter = SettingFileFilter;
             if (openFileDialog1.ShowDialog() != DialogResult.OK)

@@ -439,7 +439,7 @@ namespace HP_LCM940EVENT
         public bool LoadCodepageList()
         {
             // Reload stays disabled until this method returns. Every return path below turns it
-            // back on, except when an exception is caught and the method falls through.
+            // back on.
             BasicSetting.Reload.Enabled = false;
             int disp_baud_rate;
             if (ConnectSet.Baud.SelectedIndex != 0)
@@ -469,22 +469,32 @@ namespace HP_LCM940EVENT
             catch (System.UnauthorizedAccessException)
             {
                 MessageBox.Show("Access is denied to the port.");
+                BasicSetting.Reload.Enabled = true;
+                return false;
             }
             catch (System.ArgumentOutOfRangeException)
             {
                 MessageBox.Show("Serial port properties are not vaild value.");
+                BasicSetting.Reload.Enabled = true;
+                return false;
             }
             catch (System.ArgumentException)
             {
                 MessageBox.Show("Serial port name are not vaild value.");
+                BasicSetting.Reload.Enabled = true;
+                return false;
             }
             catch (System.IO.IOException)
             {
                 MessageBox.Show("The port is in an invalid state.");
+                BasicSetting.Reload.Enabled = true;
+                return false;
             }
             catch (System.InvalidOperationException)
             {
                 MessageBox.Show("The specified port is already open.");
+                BasicSetting.Reload.Enabled = true;
+                return false;
             }
 
             //Print firmware version

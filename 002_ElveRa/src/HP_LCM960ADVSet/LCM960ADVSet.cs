@@ -517,6 +517,7 @@ namespace HP_LCM960ADVSet
 					System.Windows.Forms.MessageBox.Show("File Error!!\n(InsFontFile Compound error)");
 				}
 			
+			OpenFile.Dispose();
 		}
 
 		#endregion

@@ -72,9 +72,9 @@ namespace HP_LCM960EVENT
         public bool LoadCodepageList()
         { 
             // Reads firmware version and character-set list from the device and rebuilds the
-            // character-set combo box. The layout depends on the firmware. Above 158000 the list
-            // and command modes come from the device. At 158000 or below, a fixed compound-word
-            // list and a fixed command list are shown. Reload is disabled for the whole call and
+            // character-set combo box. The layout depends on the firmware. From 158000 up the list
+            // and command modes come from the device. Below 158000, a fixed compound-word list
+            // and a fixed command list are shown. Reload is disabled for the whole call and
             // re-enabled on every exit except a port exception.
             int baudrate;
             string text2="";
@@ -150,7 +150,7 @@ namespace HP_LCM960EVENT
 
             // The firmware number is the only switch between the two list formats. Entries are
             // parsed differently on each side.
-            if (LCM960device.version > 158000)
+            if (LCM960device.version >= 158000)
             {
                 BasicSetting.makevisiable(false);
                 this.BasicSetting.Ifont.Items.Clear();
@@ -310,8 +310,8 @@ namespace HP_LCM960EVENT
             string text;
 
 
-            // Here index 0 selects 9600 and any other index selects 19200.
-            if (ConnectSet.Baud.SelectedIndex== 0)
+            // As in LoadCodepageList, index 1 selects 19200 and any other index selects 9600.
+            if (ConnectSet.Baud.SelectedIndex != 1)
             {
                 baudrate = 9600;
             }

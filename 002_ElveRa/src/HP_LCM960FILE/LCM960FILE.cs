@@ -84,7 +84,7 @@ namespace HP_LCM960FILE
 					}while(i<((DISPLAY.customerdisplay)LCM960device).codepagelistdata.Count);
 				}
 			}
-			else
+			else if( 0 <= BasicSetting.Ifont.SelectedIndex && BasicSetting.Ifont.SelectedIndex < ((DISPLAY.customerdisplay)LCM960device).codepagelistdata.Count )
 				return	((DISPLAY.customerdisplay)LCM960device).codepagelistdata[BasicSetting.Ifont.SelectedIndex][0];
 
 			return 0;

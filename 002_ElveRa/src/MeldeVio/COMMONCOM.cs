@@ -2422,7 +2422,7 @@ namespace MeldeVio
             while (serialPort.BytesToWrite != 0) ;
             if (serialPort.IsOpen)
                 serialPort.Close();
-            return false;
+            return true;
 
         }
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]

@@ -33,6 +33,11 @@ public class CloseForm
         this.InitializeComponent();
     }
 
+    unsafe ~CloseForm()
+    {
+        System.Runtime.InteropServices.Marshal.FreeHGlobal((nint)this.MoveFormCtrl);
+    }
+
     public void InitializeComponent()
     {
         this.components = new System.ComponentModel.Container();

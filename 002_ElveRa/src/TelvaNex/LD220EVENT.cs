@@ -206,9 +206,8 @@ namespace TelvaNex
                         }
                     }
                 }
-                // If every record after the first is empty, the list stays empty and no selection
-                // is made, yet the method still returns true.
-                if ((buffer2 == null) && (list.Count > 0))
+                // The held-back first record is listed and selected even when no other record is.
+                if (buffer2 == null)
                 {
                     list.Sort();
                     this.CommandSetting.Ifont.Items.Add(str3);
