@@ -7,12 +7,11 @@ using System.Data;
 using System.Text;
 using System.Windows.Forms;
 
-using MeldaTro;
+using CommonClass;
 using Jalvirix_LD960BASESet;
 using Jalvirix_LD960GRAPSet;
 using Jalvirix_LD960ADVSet;
 using Jalvirix_LD960FILE;
-using MeldeVio;
 
 using Displaymodule;
 

@@ -19,7 +19,7 @@ namespace HP_LCM940
 
         int SelectItem;
 
-        public MeldaTro.ConnectionSetting ConnectSet;             // 連線設定             
+        public CommonClass.ConnectionSetting ConnectSet;             // 連線設定             
         public HP_LCM940BASESet.LCM940BASESet BasicSetting;                      // 基本
         HP_LCM940ADVSet.LCM940ADVSet AdvancedSetting;                // 進階
         public HP_LCM940EVENT.LCM940EVENT LCM940Event;
@@ -119,7 +119,7 @@ namespace HP_LCM940
             panel.Controls.Add(this.AdvSet);
             #endregion
             #region 插入連線設定控制項
-            ConnectSet = new MeldaTro.ConnectionSetting(panel, resources);
+            ConnectSet = new CommonClass.ConnectionSetting(panel, resources);
             ConnectSet.groupBox1.Text = "Connection Setting ( LCM Display )";
             ConnectSet.SetAllDef.Text = "Advance / Basic\nDefault Setting";
             #endregion

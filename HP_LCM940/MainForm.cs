@@ -12,7 +12,7 @@ namespace HP_LCM940
     public class MainForm : Form
     {
         System.ComponentModel.ComponentResourceManager resources;
-        public TalmeLin.CloseForm TitleBar;
+        public CommonClass.CloseForm TitleBar;
         public FlowLayoutPanel flowLayoutPanel1;
         public Panel panel1;
         public Displaymodule.LCM960Display LM940device;
@@ -29,7 +29,7 @@ namespace HP_LCM940
             this.ClientSize = new Size(776, 566);
             this.StartPosition = FormStartPosition.CenterScreen;
             this.Text = "IXVEVO LCM Display";
-            TitleBar = new TalmeLin.CloseForm(this, resources);
+            TitleBar = new CommonClass.CloseForm(this, resources);
 
             flowLayoutPanel1 = new FlowLayoutPanel();
             flowLayoutPanel1.Location = new Point(0, 30);

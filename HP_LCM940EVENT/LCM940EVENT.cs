@@ -4,7 +4,7 @@ using System.Text;
 using System.IO;
 using System.Windows.Forms;
 using DISPLAY;
-using MeldaTro;
+using CommonClass;
 
 namespace HP_LCM940EVENT
 {
@@ -15,10 +15,10 @@ namespace HP_LCM940EVENT
         private System.ComponentModel.ComponentResourceManager resources;
         
         //
-        public MeldaTro.ConnectionSetting ConnectSet;
+        public CommonClass.ConnectionSetting ConnectSet;
         private HP_LCM940BASESet.LCM940BASESet BasicSetting;
         private HP_LCM940ADVSet.LCM940ADVSet AdvancedSetting;
-        public MeldeVio.COMMONCOM CommonCOM;
+        public CommonClass.COMMONCOM CommonCOM;
         //
         public System.IO.Ports.SerialPort serialPort1;
         //
@@ -41,7 +41,7 @@ namespace HP_LCM940EVENT
             this.components = new System.ComponentModel.Container();
             this.serialPort1 = new System.IO.Ports.SerialPort(this.components);
             this.serialPort1.DtrEnable = true;
-            this.CommonCOM = new MeldeVio.COMMONCOM();
+            this.CommonCOM = new CommonClass.COMMONCOM();
         }
         /// <summary>
         /// This repeats the port and `CommonCOM` setup from the constructor. Calling it swaps in a
@@ -53,7 +53,7 @@ namespace HP_LCM940EVENT
             this.components = new System.ComponentModel.Container();
             this.serialPort1 = new System.IO.Ports.SerialPort(this.components);
             this.serialPort1.DtrEnable = true;
-            this.CommonCOM = new MeldeVio.COMMONCOM();
+            this.CommonCOM = new CommonClass.COMMONCOM();
         }
 
         //Get Setting button click

@@ -8,10 +8,9 @@ using System.IO;
 
 using Displaymodule;
 using HP_LCM960FILE;
-using MeldeVio;
+using CommonClass;
 
 
-using MeldaTro;											//ConnectionSetting plugin
 using HP_LCM960BASESet;
 using HP_LCM960ADVSet;
 namespace HP_LCM960EVENT

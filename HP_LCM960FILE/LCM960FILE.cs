@@ -1,5 +1,5 @@
 using System;
-using MeldaTro;
+using CommonClass;
 using HP_LCM960BASESet;
 using HP_LCM960ADVSet;
 

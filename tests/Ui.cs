@@ -51,7 +51,7 @@ namespace Tests
         public LCM940 Page => Form.LCM940Page;
         public HP_LCM940BASESet.LCM940BASESet Basic => Page.BasicSetting;
         public HP_LCM940ADVSet.LCM940ADVSet Advanced => Get<HP_LCM940ADVSet.LCM940ADVSet>(Page, "AdvancedSetting");
-        public MeldaTro.ConnectionSetting Connect => Page.ConnectSet;
+        public CommonClass.ConnectionSetting Connect => Page.ConnectSet;
         public string[] Log { get { lock (log) return log.ToArray(); } }
         public string Screen => Log.LastOrDefault(l => l.StartsWith("screen: "));
 

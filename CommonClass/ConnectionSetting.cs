@@ -6,7 +6,7 @@ using System.ComponentModel;
 using System.Configuration;
 using System.Runtime.CompilerServices;
 using System.Diagnostics.CodeAnalysis;
-namespace MeldaTro;
+namespace CommonClass;
 public class ConnectionSetting
 {
     private IContainer? components;

@@ -5,7 +5,7 @@ using Microsoft.CSharp;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Diagnostics.CodeAnalysis;
-namespace TalmeLin;
+namespace CommonClass;
 public class CloseForm
 {
     private IContainer? components;

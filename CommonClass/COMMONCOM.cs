@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.IO.Ports;
-namespace MeldeVio
+namespace CommonClass
 {
     /// <summary>
     /// Issues commands to a pole display over a caller-supplied SerialPort. Every public operation

@@ -1,4 +1,4 @@
-namespace ObvaRel
+namespace Jalvirix_LD220FILE
 {
 	using System.ComponentModel;
 	using System.Windows.Forms;
@@ -10,11 +10,11 @@ namespace ObvaRel
 	public class LD220FILE
 	{
 		private System.ComponentModel.IContainer components;
-		private MeldaTro.ConnectionSetting ConnectSet;
+		private CommonClass.ConnectionSetting ConnectSet;
 		private Jalvirix_LD220CMDSet.LD220CMDSet CommandSetting;
 		private Jalvirix_LD220WELMSG.LD220WELMSG WelcomeMessage;
 
-		public LD220FILE(MeldaTro.ConnectionSetting pConnectSet , Jalvirix_LD220CMDSet.LD220CMDSet pCommandSetting , Jalvirix_LD220WELMSG.LD220WELMSG pWelcomeMessage)
+		public LD220FILE(CommonClass.ConnectionSetting pConnectSet , Jalvirix_LD220CMDSet.LD220CMDSet pCommandSetting , Jalvirix_LD220WELMSG.LD220WELMSG pWelcomeMessage)
 		{
 			ConnectSet = pConnectSet;
 			CommandSetting = pCommandSetting;

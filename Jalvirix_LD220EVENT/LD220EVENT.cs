@@ -1,7 +1,7 @@
-namespace TelvaNex
+namespace Jalvirix_LD220EVENT
 {
     using Displaymodule;
-    using MeldeVio;
+    using CommonClass;
     using System;
     using System.Collections.Generic;
     using System.IO;
@@ -10,16 +10,16 @@ namespace TelvaNex
 
     public class LD220EVENT
     {
-        private MeldeVio.COMMONCOM CommonCOM;
+        private CommonClass.COMMONCOM CommonCOM;
         private Jalvirix_LD220CMDSet.LD220CMDSet CommandSetting;
-        private MeldaTro.ConnectionSetting ConnectSet;
+        private CommonClass.ConnectionSetting ConnectSet;
         private System.ComponentModel.IContainer components;
         public bool checkinternullflag;
         private Displaymodule.LDLM220Display LD220Display;
         public System.IO.Ports.SerialPort serialPort1;
         private Jalvirix_LD220WELMSG.LD220WELMSG WelcomeMessage;
 
-        public LD220EVENT(Displaymodule.LDLM220Display device, MeldaTro.ConnectionSetting pConnectSet, Jalvirix_LD220CMDSet.LD220CMDSet pCommandSetting, Jalvirix_LD220WELMSG.LD220WELMSG pWelcomeMessage)
+        public LD220EVENT(Displaymodule.LDLM220Display device, CommonClass.ConnectionSetting pConnectSet, Jalvirix_LD220CMDSet.LD220CMDSet pCommandSetting, Jalvirix_LD220WELMSG.LD220WELMSG pWelcomeMessage)
         {
             this.LD220Display = device;
             this.ConnectSet = pConnectSet;
@@ -28,7 +28,7 @@ namespace TelvaNex
             this.components = new System.ComponentModel.Container();
             this.serialPort1 = new System.IO.Ports.SerialPort(this.components);
             this.serialPort1.DtrEnable = true;
-            this.CommonCOM = new MeldeVio.COMMONCOM();
+            this.CommonCOM = new CommonClass.COMMONCOM();
         }
 
         public void InitializeComponent()
@@ -36,7 +36,7 @@ namespace TelvaNex
             this.components = new System.ComponentModel.Container();
             this.serialPort1 = new System.IO.Ports.SerialPort(this.components);
             this.serialPort1.DtrEnable = true;
-            this.CommonCOM = new MeldeVio.COMMONCOM();
+            this.CommonCOM = new CommonClass.COMMONCOM();
         }
 
         public bool LoadCodepageList()
