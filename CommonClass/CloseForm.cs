@@ -22,7 +22,7 @@ public class CloseForm
 
     public PictureBox? pictureBox1;
 
-    public unsafe CloseForm(Form FORM, ComponentResourceManager FormResources) : base()
+    public unsafe CloseForm(Form FORM, ComponentResourceManager FormResources)
     {
         this.resources = FormResources;
         this.Form = FORM;
@@ -43,20 +43,15 @@ public class CloseForm
         this.components = new System.ComponentModel.Container();
         this.imageList = new ImageList(this.components);
         this.imageList.ImageStream = (ImageListStreamer)this.resources.GetObject("imageList2.ImageStream");
-        System.Drawing.Color transparentColor = Color.FromArgb(8, 0, 8);
-        this.imageList.TransparentColor = transparentColor;
+        this.imageList.TransparentColor = Color.FromArgb(8, 0, 8);
         this.imageList.Images.SetKeyName(0, "ItemX_1.bmp");
         this.imageList.Images.SetKeyName(1, "ItemX_2.bmp");
         this.imageList.Images.SetKeyName(2, "ItemX_3.bmp");
         this.Cls = new PictureBox();
         this.Cls.Image = this.imageList.Images[1];
-        Point location = default(System.Drawing.Point);
-        location = new System.Drawing.Point(745, 6);
-        this.Cls.Location = location;
+        this.Cls.Location = new System.Drawing.Point(745, 6);
         this.Cls.Name = "Cls";
-        System.Drawing.Size size = default(System.Drawing.Size);
-        size = new System.Drawing.Size(17, 16);
-        this.Cls.Size = size;
+        this.Cls.Size = new System.Drawing.Size(17, 16);
         this.Cls.TabStop = false;
         this.Cls.MouseLeave += Close_MouseLeave;
         this.Cls.MouseDown += Close_MouseDown;
@@ -64,11 +59,9 @@ public class CloseForm
         this.Cls.MouseUp += Close_MouseUp;
         this.pictureBox1 = new PictureBox();
         this.pictureBox1.Image = (Image)this.resources.GetObject("pictureBox1.Image");
-        location = new System.Drawing.Point(0, 0);
-        this.pictureBox1.Location = location;
+        this.pictureBox1.Location = new System.Drawing.Point(0, 0);
         this.pictureBox1.Name = "pictureBox1";
-        size = new System.Drawing.Size(774, 30);
-        this.pictureBox1.Size = size;
+        this.pictureBox1.Size = new System.Drawing.Size(774, 30);
         this.pictureBox1.TabStop = false;
         this.pictureBox1.MouseMove += Title_MouseMove;
         this.pictureBox1.MouseDown += Title_MouseDown;
@@ -91,10 +84,8 @@ public class CloseForm
             // The title bar moves with the form, so shifting by e.X minus the grab X keeps that
             // point under the cursor. For example, grabbing at 100 and moving to 110 raises Left
             // by 10.
-            int num = this.Form.Left - *(int*)((nint)this.MoveFormCtrl + 4);
-            this.Form.Left = e.X + num;
-            num = this.Form.Top - *(int*)((nint)this.MoveFormCtrl + 8);
-            this.Form.Top = e.Y + num;
+            this.Form.Left += e.X - *(int*)((nint)this.MoveFormCtrl + 4);
+            this.Form.Top += e.Y - *(int*)((nint)this.MoveFormCtrl + 8);
         }
     }
 
