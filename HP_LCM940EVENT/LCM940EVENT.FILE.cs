@@ -57,7 +57,7 @@ namespace HP_LCM940EVENT
                 CompoundWord[48898 + names[u].Length] = (byte)(u == 3 ? 0x0B : 0x0A);
                 AdvancedSetting.DownStateLabel.Text = "Download " + names[u] + " Data.";
 
-                if (CommonCOM.LCM960DownloadCompoundWord(this.serialPort1, ConnectSet.ComPort.Text, ConnectSet.Baud.SelectedIndex, CompoundWord, 49152, AdvancedSetting.FUprogressBar, false, pages[u], 0, ((customerdisplay)this.LM940device).version) == false)
+                if (CommonCOM.LCM960DownloadCompoundWord(this.serialPort1, ConnectSet.ComPort.Text, ConnectSet.Baud.SelectedIndex, CompoundWord, 49152, AdvancedSetting.FUprogressBar, false, pages[u], 0, this.LM940device.version) == false)
                 {
                     MessageBox.Show("Connecting Error !!");
                     return;
@@ -80,8 +80,8 @@ namespace HP_LCM940EVENT
                 return;
 
             // Four setting bytes, then each line followed by its FF FF pair.
-            int size = 4 + ((customerdisplay)this.LM940device).convertHex(1200, BasicSetting.Line1_String.Text).Length + 2
-                + ((customerdisplay)this.LM940device).convertHex(1200, BasicSetting.Line2_String.Text).Length + 2;
+            int size = 4 + this.LM940device.convertHex(1200, BasicSetting.Line1_String.Text).Length + 2
+                + this.LM940device.convertHex(1200, BasicSetting.Line2_String.Text).Length + 2;
             byte[] VFDWriteBuff = new byte[size];
             fixed (byte* pBuff = VFDWriteBuff)
             {
@@ -135,8 +135,8 @@ namespace HP_LCM940EVENT
             AdvancedSetting.BaudRate.SelectedIndex = FileData[1];
             AdvancedSetting.Command.SelectedIndex = FileData[2];
             AdvancedSetting.standby.SelectedIndex = FileData[3];
-            BasicSetting.Line1_String.Text = ((customerdisplay)this.LM940device).convertString(1200, Line1);
-            BasicSetting.Line2_String.Text = ((customerdisplay)this.LM940device).convertString(1200, Line2);
+            BasicSetting.Line1_String.Text = this.LM940device.convertString(1200, Line1);
+            BasicSetting.Line2_String.Text = this.LM940device.convertString(1200, Line2);
         }
     }
 }

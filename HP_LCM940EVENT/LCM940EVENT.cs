@@ -94,13 +94,13 @@ namespace HP_LCM940EVENT
                 // The buffer has 41 bytes, which leaves room for 40 characters plus one extra
                 // byte. The line index 1 picks the first welcome line, and 1000 is the timeout
                 // passed to the device. If the read fails, the text box keeps its old value.
-                if (((customerdisplay)this.LM940device).getWelcomemessage(ConnectSet.ComPort.Text, disp_baud_rate, temp_Line1Str, 1, 1000) == true)
-                    BasicSetting.Line1_String.Text = ((customerdisplay)this.LM940device).convertString(1200, temp_Line1Str);
+                if (this.LM940device.getWelcomemessage(ConnectSet.ComPort.Text, disp_baud_rate, temp_Line1Str, 1, 1000) == true)
+                    BasicSetting.Line1_String.Text = this.LM940device.convertString(1200, temp_Line1Str);
 
                 //get Line2 string value
                 VFD_Buff = new byte[41];  //get 40 bytes
-                if (((customerdisplay)this.LM940device).getWelcomemessage(ConnectSet.ComPort.Text, disp_baud_rate, VFD_Buff, 2, 1000) == true)
-                    BasicSetting.Line2_String.Text = ((customerdisplay)this.LM940device).convertString(1200, VFD_Buff);
+                if (this.LM940device.getWelcomemessage(ConnectSet.ComPort.Text, disp_baud_rate, VFD_Buff, 2, 1000) == true)
+                    BasicSetting.Line2_String.Text = this.LM940device.convertString(1200, VFD_Buff);
                 // The advanced baud combo is set from the rate just used for talking to the
                 // device. It is not read back from the device.
                 if (disp_baud_rate == 9600)
@@ -115,7 +115,7 @@ namespace HP_LCM940EVENT
                 // write table of `DowSetToVFD_Click` are all different, so that byte alone picks
                 // the combo entry. If a new entry reused one of those low bytes, this read would
                 // map to the wrong entry. An unknown value leaves the combo unchanged.
-                if (((customerdisplay)this.LM940device).getStandbymode(ConnectSet.ComPort.Text, disp_baud_rate, ref pval, ref StandbyPT, 1000) == true)
+                if (this.LM940device.getStandbymode(ConnectSet.ComPort.Text, disp_baud_rate, ref pval, ref StandbyPT, 1000) == true)
                 {
                     // Example: the write side sends 0x2C,0x01 for index 7, which is the
                     // little-endian value 0x012C (300). Here 0x2C alone maps back to index 7.
@@ -176,7 +176,7 @@ namespace HP_LCM940EVENT
 
 
 
-                ((customerdisplay)this.LM940device).clear(ConnectSet.ComPort.Text, disp_baud_rate);
+                this.LM940device.clear(ConnectSet.ComPort.Text, disp_baud_rate);
                 // The success message is shown even when one of the reads above returned false.
                 // Those reads only skip updating their own field.
                 System.Windows.Forms.MessageBox.Show("Device Information Successfully Retrieved", "");
@@ -228,10 +228,10 @@ namespace HP_LCM940EVENT
             try
             {
                 //set Codepage value
-                byte[] codepageselectdata = (byte[])LM940device.codepagelistdata[BasicSetting.Ifont.SelectedIndex];
+                byte[] codepageselectdata = LM940device.codepagelistdata[BasicSetting.Ifont.SelectedIndex];
                 // The list entry for the selected font is sent by its first byte only. The same
                 // entry's name text is examined just below.
-                if (((customerdisplay)this.LM940device).setCodepagevalue(ConnectSet.ComPort.Text, disp_baud_rate, (int)codepageselectdata[0]) == false)
+                if (this.LM940device.setCodepagevalue(ConnectSet.ComPort.Text, disp_baud_rate, codepageselectdata[0]) == false)
                 {
                     MessageBox.Show("Connecting Error !! Fail to download codepage setting");
                     return;
@@ -243,29 +243,29 @@ namespace HP_LCM940EVENT
                 // tested before "932", "936" and "949", so the first substring match decides the
                 // character value sent. Names with none of these substrings send 0.
                 if (System.Text.Encoding.ASCII.GetString(codepageselectdata, 2, codepageselectdata.Length - 3).Contains("1258") == true)
-                    ((customerdisplay)this.LM940device).setCharactervalue(ConnectSet.ComPort.Text, disp_baud_rate, 16);
+                    this.LM940device.setCharactervalue(ConnectSet.ComPort.Text, disp_baud_rate, 16);
                 else if (System.Text.Encoding.ASCII.GetString(codepageselectdata, 2, codepageselectdata.Length - 3).Contains("kana") == true)
-                    ((customerdisplay)this.LM940device).setCharactervalue(ConnectSet.ComPort.Text, disp_baud_rate, 8);
+                    this.LM940device.setCharactervalue(ConnectSet.ComPort.Text, disp_baud_rate, 8);
                 else if (System.Text.Encoding.ASCII.GetString(codepageselectdata, 2, codepageselectdata.Length - 3).Contains("936") == true)
-                    ((customerdisplay)this.LM940device).setCharactervalue(ConnectSet.ComPort.Text, disp_baud_rate, 15);
+                    this.LM940device.setCharactervalue(ConnectSet.ComPort.Text, disp_baud_rate, 15);
                 else if (System.Text.Encoding.ASCII.GetString(codepageselectdata, 2, codepageselectdata.Length - 3).Contains("949") == true)
-                    ((customerdisplay)this.LM940device).setCharactervalue(ConnectSet.ComPort.Text, disp_baud_rate, 13);
+                    this.LM940device.setCharactervalue(ConnectSet.ComPort.Text, disp_baud_rate, 13);
                 else if (System.Text.Encoding.ASCII.GetString(codepageselectdata, 2, codepageselectdata.Length - 3).Contains("932") == true)
-                    ((customerdisplay)this.LM940device).setCharactervalue(ConnectSet.ComPort.Text, disp_baud_rate, 8);
+                    this.LM940device.setCharactervalue(ConnectSet.ComPort.Text, disp_baud_rate, 8);
                 else
-                    ((customerdisplay)this.LM940device).setCharactervalue(ConnectSet.ComPort.Text, disp_baud_rate, 0);
+                    this.LM940device.setCharactervalue(ConnectSet.ComPort.Text, disp_baud_rate, 0);
 
                 // The code page, baud and command mode are each written in turn. The first failure
                 // returns straight away, so the settings written before it stay on the device and
                 // the later ones are not sent.
-                if (((customerdisplay)this.LM940device).setBaudratevalue(ConnectSet.ComPort.Text, disp_baud_rate, baudrate) == false)
+                if (this.LM940device.setBaudratevalue(ConnectSet.ComPort.Text, disp_baud_rate, baudrate) == false)
                 {
                     MessageBox.Show("Connecting Error !! Fail to download baudrate setting");
                     return;
                 }
                 //set command mode value
-                CMDModebuffer = (byte[])LM940device.commandmodelistdata[AdvancedSetting.Command.SelectedIndex];
-                if (((customerdisplay)this.LM940device).setCommandmodevalue(ConnectSet.ComPort.Text, disp_baud_rate, (int)CMDModebuffer[0]) == false)
+                CMDModebuffer = LM940device.commandmodelistdata[AdvancedSetting.Command.SelectedIndex];
+                if (this.LM940device.setCommandmodevalue(ConnectSet.ComPort.Text, disp_baud_rate, CMDModebuffer[0]) == false)
                 {
                     MessageBox.Show("Connecting Error !! Fail to download Command mode setting");
                     return;
@@ -354,7 +354,7 @@ namespace HP_LCM940EVENT
                         break;
                 }
 
-                if (((customerdisplay)this.LM940device).setStandbymodevalue(ConnectSet.ComPort.Text, disp_baud_rate, STANDBYMode, ScreenBuffer) == false)
+                if (this.LM940device.setStandbymodevalue(ConnectSet.ComPort.Text, disp_baud_rate, STANDBYMode, ScreenBuffer) == false)
                 {
                     MessageBox.Show("Connecting Error !! Fail to download Screensaver mode");
                     return;
@@ -363,22 +363,22 @@ namespace HP_LCM940EVENT
                 // The local names are crossed over. `Line2` holds the text of the first line and
                 // is sent as welcome line 1, while `Line1` holds the second line and is sent as
                 // line 2. Keep the line numbers in the calls paired with the right text box.
-                Line2 = ((DISPLAY.customerdisplay)this.LM940device).convertHex(1200, BasicSetting.Line1_String.Text);
-                Line1 = ((DISPLAY.customerdisplay)this.LM940device).convertHex(1200, BasicSetting.Line2_String.Text);
+                Line2 = this.LM940device.convertHex(1200, BasicSetting.Line1_String.Text);
+                Line1 = this.LM940device.convertHex(1200, BasicSetting.Line2_String.Text);
 
                 // The 0 argument is passed unchanged for both lines.
-                if (((customerdisplay)this.LM940device).setWelcomemessagevalue(ConnectSet.ComPort.Text, disp_baud_rate, 1, 0, Line2) == false)
+                if (this.LM940device.setWelcomemessagevalue(ConnectSet.ComPort.Text, disp_baud_rate, 1, 0, Line2) == false)
                 {
                     MessageBox.Show("Connecting Error !! Fail to download welcome Message setting");
                     return;
                 }
-                if (((customerdisplay)this.LM940device).setWelcomemessagevalue(ConnectSet.ComPort.Text, disp_baud_rate, 2, 0, Line1) == false)
+                if (this.LM940device.setWelcomemessagevalue(ConnectSet.ComPort.Text, disp_baud_rate, 2, 0, Line1) == false)
                 {
                     MessageBox.Show("Connecting Error !! Fail to download welcome Message setting");
                     return;
                 }
 
-                ((customerdisplay)this.LM940device).reset(ConnectSet.ComPort.Text, disp_baud_rate);
+                this.LM940device.reset(ConnectSet.ComPort.Text, disp_baud_rate);
 
                 MessageBox.Show("Device information successfully downloaded.");
             }
@@ -413,7 +413,7 @@ namespace HP_LCM940EVENT
 
             *(VFDWriteBuff + 3) = (sbyte)AdvancedSetting.standby.SelectedIndex;
 
-            byte[] temp_Line1Str = ((customerdisplay)this.LM940device).convertHex(1200, BasicSetting.Line1_String.Text);
+            byte[] temp_Line1Str = this.LM940device.convertHex(1200, BasicSetting.Line1_String.Text);
 
             for (int i = 0; i < temp_Line1Str.Length; i++)
             {
@@ -424,7 +424,7 @@ namespace HP_LCM940EVENT
             *(VFDWriteBuff + end_loop) = (sbyte)-1;
             *(VFDWriteBuff + end_loop + 1) = (sbyte)-1;
 
-            byte[] temp_Line2Str = ((customerdisplay)this.LM940device).convertHex(1200, BasicSetting.Line2_String.Text);
+            byte[] temp_Line2Str = this.LM940device.convertHex(1200, BasicSetting.Line2_String.Text);
 
             for (int i = 0; i < temp_Line2Str.Length; i++)
             {
@@ -509,7 +509,7 @@ namespace HP_LCM940EVENT
 
             try
             {
-                if (((customerdisplay)this.LM940device).getCodepagelist(ConnectSet.ComPort.Text, disp_wait_time, 1000) == false)
+                if (this.LM940device.getCodepagelist(ConnectSet.ComPort.Text, disp_wait_time, 1000) == false)
                 {
                     BasicSetting.Reload.Enabled = true;
                     return false;
@@ -539,13 +539,13 @@ namespace HP_LCM940EVENT
             // The last entry of the list is not a code page. Its first byte is the currently
             // selected code page ID. The loop stops at Count-2, so the second-to-last entry is
             // never listed either.
-            if (((customerdisplay)this.LM940device).codepagelistdata.Count > 0)
+            if (this.LM940device.codepagelistdata.Count > 0)
             {
                 AdvancedSetting.InitCode();
-                byte[] getselectdata = (byte[])((customerdisplay)this.LM940device).codepagelistdata[((customerdisplay)this.LM940device).codepagelistdata.Count - 1];
-                for (int i = 0; i < (((customerdisplay)this.LM940device).codepagelistdata.Count - 2); i++)
+                byte[] getselectdata = this.LM940device.codepagelistdata[this.LM940device.codepagelistdata.Count - 1];
+                for (int i = 0; i < (this.LM940device.codepagelistdata.Count - 2); i++)
                 {
-                    tempcodepagelistdata = (byte[])((customerdisplay)this.LM940device).codepagelistdata[i];
+                    tempcodepagelistdata = this.LM940device.codepagelistdata[i];
                     tempcodepagename_ascii = "";
                     try
                     {
@@ -578,7 +578,7 @@ namespace HP_LCM940EVENT
                         AdvancedSetting.CodepageName1[i].ReadOnly = true;
                         // The ID byte is used directly as the combo index, so `CodepageID` needs
                         // at least as many entries as the largest ID plus one.
-                        AdvancedSetting.CodepageID[i].SelectedIndex = (int)tempcodepagelistdata[0];
+                        AdvancedSetting.CodepageID[i].SelectedIndex = tempcodepagelistdata[0];
                     }
                     
 
@@ -612,7 +612,7 @@ namespace HP_LCM940EVENT
             
             try
             {
-                if (((customerdisplay)this.LM940device).getCommandmodelist(ConnectSet.ComPort.Text, disp_baud_rate, 1000) == false)
+                if (this.LM940device.getCommandmodelist(ConnectSet.ComPort.Text, disp_baud_rate, 1000) == false)
                 {
                     MessageBox.Show("Fail to get command mode info.");
                     BasicSetting.Reload.Enabled = true;
@@ -643,15 +643,15 @@ namespace HP_LCM940EVENT
             }
 
 
-            if (((customerdisplay)this.LM940device).commandmodelistdata.Count > 0)
+            if (this.LM940device.commandmodelistdata.Count > 0)
             {
 
                 // The last entry holds the current command mode ID. Only the entries before it are
                 // listed, which is one fewer skipped than in the code page list.
-                byte[] getcommandselectdata = (byte[])((customerdisplay)this.LM940device).commandmodelistdata[((customerdisplay)this.LM940device).commandmodelistdata.Count - 1];
-                for (int x = 0; x < ((customerdisplay)this.LM940device).commandmodelistdata.Count - 1; x++)
+                byte[] getcommandselectdata = this.LM940device.commandmodelistdata[this.LM940device.commandmodelistdata.Count - 1];
+                for (int x = 0; x < this.LM940device.commandmodelistdata.Count - 1; x++)
                 {
-                    tempcommandlistdata = (byte[])((customerdisplay)this.LM940device).commandmodelistdata[x];
+                    tempcommandlistdata = this.LM940device.commandmodelistdata[x];
                     tempcommandname_ascii = "";
                     try
                     {
@@ -1016,7 +1016,7 @@ namespace HP_LCM940EVENT
             // The code page image comes from the form resources, not from disk. The baud combo
             // index is passed as it is, not as a rate.
             if (CommonCOM.NewLCM960DownloadCodepage(this.serialPort1, ConnectSet.ComPort.Text, ConnectSet.Baud.SelectedIndex, Buff, 30
-                , AdvancedSetting.FUprogressBar, 0, ((customerdisplay)this.LM940device).version) == false)
+                , AdvancedSetting.FUprogressBar, 0, this.LM940device.version) == false)
             {
                 MessageBox.Show("Connecting Error !!");
                 return;

@@ -50,14 +50,14 @@ namespace HP_LCM960FILE
 			if( Convert.ToUInt32(BasicSetting.Firmversion.Text)<158000 )
 			{
 
-				if(0 < ((DISPLAY.customerdisplay)LCM960device).codepagelistdata.Count)
+				if(0 < LCM960device.codepagelistdata.Count)
 				{
 					int i = 0;
 					do
 					{
 						// Each entry is laid out as byte 0 = codepage number, then the ASCII name,
 						// ended by 0x0D.
-						byte[] cmd = (byte[])((DISPLAY.customerdisplay)LCM960device).codepagelistdata[i];
+						byte[] cmd = LCM960device.codepagelistdata[i];
 						int j=0;
 						int k;
 						int cmdlen;
@@ -81,11 +81,11 @@ namespace HP_LCM960FILE
 						}
 
 						i++;
-					}while(i<((DISPLAY.customerdisplay)LCM960device).codepagelistdata.Count);
+					}while(i<LCM960device.codepagelistdata.Count);
 				}
 			}
-			else if( 0 <= BasicSetting.Ifont.SelectedIndex && BasicSetting.Ifont.SelectedIndex < ((DISPLAY.customerdisplay)LCM960device).codepagelistdata.Count )
-				return	((DISPLAY.customerdisplay)LCM960device).codepagelistdata[BasicSetting.Ifont.SelectedIndex][0];
+			else if( 0 <= BasicSetting.Ifont.SelectedIndex && BasicSetting.Ifont.SelectedIndex < LCM960device.codepagelistdata.Count )
+				return	LCM960device.codepagelistdata[BasicSetting.Ifont.SelectedIndex][0];
 
 			return 0;
 		}
