@@ -186,7 +186,6 @@ namespace CommonClass
         /// Check is LD220 model 
         /// Via printer cover issue command "1D 49 04" to check
         /// </summary>
-        [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
         public unsafe bool CheckIsLD220(SerialPort serialPort, string COMName, int BaudRate, int* version)
         {
             int i;
@@ -262,7 +261,6 @@ namespace CommonClass
             return true;
 
         }
-        [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public unsafe bool LD220_GetSetting(SerialPort serialPort, string COMName, int BaudRate, sbyte* cVFDReadBuff)
         {
             int i;
@@ -347,7 +345,6 @@ namespace CommonClass
                 serialPort.Close();
             return true;
         }
-        [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
         public unsafe bool LD960_GetSetting(SerialPort serialPort, string COMName, int BaudRate, sbyte* cVFDReadBuff)
         {
             int i;
@@ -433,7 +430,6 @@ namespace CommonClass
         /// <summary>
         /// LCM960 use this function to get printer's setting
         /// </summary>
-        [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
         public unsafe bool LCM960_GetSetting(SerialPort serialPort, string COMName, int BaudRate, sbyte* cVFDReadBuff, float version)
         {
             int i;
@@ -487,15 +483,12 @@ namespace CommonClass
 
             //Get Printer Id;
             i = 0;
-            if (4 > 0)
+            do
             {
-                do
-                {
-                    serialPort.Write(Cmd_CheckPIDbuff, i, 1);
-                    while (serialPort.BytesToWrite != 0) ;
-                    i = i + 1;
-                } while (i < 4);
-            }
+                serialPort.Write(Cmd_CheckPIDbuff, i, 1);
+                while (serialPort.BytesToWrite != 0) ;
+                i = i + 1;
+            } while (i < 4);
 
             bool received = false;
             int timer1;
@@ -521,15 +514,12 @@ namespace CommonClass
             //End
             //Get Parameter;
             i = 0;
-            if (4 > 0)
+            do
             {
-                do
-                {
-                    serialPort.Write(Cmd_GetParameterbuff, i, 1);
-                    while (serialPort.BytesToWrite != 0) ;
-                    i = i + 1;
-                } while (i < 4);
-            }
+                serialPort.Write(Cmd_GetParameterbuff, i, 1);
+                while (serialPort.BytesToWrite != 0) ;
+                i = i + 1;
+            } while (i < 4);
 
             // Firmware versions below 1.3 reply with 109 bytes; later ones reply with 248.
             if (version < 1.3)
@@ -588,30 +578,24 @@ namespace CommonClass
             // Always copies 248 bytes. After a 109-byte reply, the tail is the zero-filled
             // remainder of cReadBuff. cVFDReadBuff must hold 248.
             i = 0;
-            if (248 > 0)
+            do
             {
-                do
-                {
-                    *(cVFDReadBuff + i) = (sbyte)cReadBuff[i];
-                    i = i + 1;
-                } while (i < 248);
-            }
+                *(cVFDReadBuff + i) = (sbyte)cReadBuff[i];
+                i = i + 1;
+            } while (i < 248);
             //End
 
             //Exit and Update
             int i32Buffsize;
             i = 0;
-            if (4 > 0)
+            do
             {
-                do
-                {
-                    // Sends the exit-and-update command after reading, and any reply to it is
-                    // discarded.
-                    serialPort.Write(Cmd_RestartPrinterbuff, i, 1);
-                    while (serialPort.BytesToWrite != 0) ;
-                    i = i + 1;
-                } while (i < 4);
-            }
+                // Sends the exit-and-update command after reading, and any reply to it is
+                // discarded.
+                serialPort.Write(Cmd_RestartPrinterbuff, i, 1);
+                while (serialPort.BytesToWrite != 0) ;
+                i = i + 1;
+            } while (i < 4);
 
             i32Buffsize = serialPort.BytesToRead;
             if (i32Buffsize > 0)
@@ -625,7 +609,6 @@ namespace CommonClass
                 serialPort.Close();
             return true;
         }
-        [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
         public unsafe bool LCM960_SetSetting(SerialPort serialPort, string COMName, int BaudRate, sbyte* cVFDWriteBuff, double version)
         {
             int i;
@@ -688,15 +671,12 @@ namespace CommonClass
             }
             i = 0;
 
-            if (4 > 0)
+            do
             {
-                do
-                {
-                    serialPort.Write(Cmd_CheckPIDbuff, i, 1);
-                    while (serialPort.BytesToWrite != 0) ;
-                    i = i + 1;
-                } while (i < 4);
-            }
+                serialPort.Write(Cmd_CheckPIDbuff, i, 1);
+                while (serialPort.BytesToWrite != 0) ;
+                i = i + 1;
+            } while (i < 4);
 
             bool received = false;
             int timer1;
@@ -719,15 +699,12 @@ namespace CommonClass
             serialPort.Read(cId, 0, cId.Length);
 
             i = 0;
-            if (4 > 0)
+            do
             {
-                do
-                {
-                    serialPort.Write(Cmd_SetParameterbuff, i, 1);
-                    while (serialPort.BytesToWrite != 0) ;
-                    i = i + 1;
-                } while (i < 4);
-            }
+                serialPort.Write(Cmd_SetParameterbuff, i, 1);
+                while (serialPort.BytesToWrite != 0) ;
+                i = i + 1;
+            } while (i < 4);
 
             // Versions above 1.3 receive all 248 bytes. Any other version, 1.3 itself included,
             // receives only the first 103 bytes.
@@ -735,15 +712,12 @@ namespace CommonClass
             {
                 int j;
                 j = 0;
-                if (248 > 0)
+                do
                 {
-                    do
-                    {
-                        serialPort.Write(cWriteBuff, j, 1);
-                        while (serialPort.BytesToWrite != 0) ;
-                        j = j + 1;
-                    } while (j < 248);
-                }
+                    serialPort.Write(cWriteBuff, j, 1);
+                    while (serialPort.BytesToWrite != 0) ;
+                    j = j + 1;
+                } while (j < 248);
             }
             else
             {
@@ -778,16 +752,13 @@ namespace CommonClass
             }
 
             i = 0;
-            if (4 > 0)
+            do
             {
-                do
-                {
-                    // The settings are written before the display is sent the exit-and-update
-                    // command.
-                    this.ComPortWrite(serialPort, Cmd_RestartPrinterbuff, i, 1);
-                    i = i + 1;
-                } while (i < 4);
-            }
+                // The settings are written before the display is sent the exit-and-update
+                // command.
+                this.ComPortWrite(serialPort, Cmd_RestartPrinterbuff, i, 1);
+                i = i + 1;
+            } while (i < 4);
 
             ClearComPortBuff(serialPort);
 
@@ -873,7 +844,6 @@ namespace CommonClass
                 serialPort.Close();
             return sId;
         }
-        [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
         /// <summary>
         /// This function only use to 28? or 930 firwmare update
         /// </summary>
@@ -1039,7 +1009,6 @@ namespace CommonClass
                 serialPort.Close();
             return true;
         }
-        [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
         /// <summary>
         /// This function only use to LCM960 firmware update
         /// </summary>
@@ -1086,15 +1055,12 @@ namespace CommonClass
                 serialPort.Read(buff, 0, buffsize);
             }
             i = 0;
-            if (2 > 0)
+            do
             {
-                do
-                {
-                    serialPort.Write(Cmd1Buff, i, 1);
-                    while (serialPort.BytesToWrite != 0) ;
-                    i = i + 1;
-                } while (i != 2);
-            }
+                serialPort.Write(Cmd1Buff, i, 1);
+                while (serialPort.BytesToWrite != 0) ;
+                i = i + 1;
+            } while (i != 2);
             bool received = false;
             int timer1;
             timer1 = Module1.clock();
@@ -1161,7 +1127,6 @@ namespace CommonClass
                 serialPort.Close();
             return true;
         }
-        [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
         public bool NewLCM960DownloadCodepage(SerialPort serialPort, string COMName, int BaudRate, byte[] VFDWriteBuff, int codepagecount, ProgressBar FUprogressBar, double LD960Firmv, double LCM960Firmv)
         {
             byte[] ComBuff;
@@ -1338,8 +1303,7 @@ namespace CommonClass
                 serialPort.Close();
             return true;
         }
-        [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
-        public bool DownloadCompoundWord(SerialPort serialPort, string COMName, int BaudRate, byte[] VFDWriteBuff, int DownloadSize, ProgressBar FUprogressBar, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool unicflag)
+        public bool DownloadCompoundWord(SerialPort serialPort, string COMName, int BaudRate, byte[] VFDWriteBuff, int DownloadSize, ProgressBar FUprogressBar, bool unicflag)
         {
             FUprogressBar.Maximum = DownloadSize;
             FUprogressBar.Value = 0;
@@ -1494,7 +1458,6 @@ namespace CommonClass
                 serialPort.Close();
             return true;
         }
-        [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
         /// <summary>
         ///This function only use to LCM960 firmware update
         /// </summary>
@@ -1648,11 +1611,10 @@ namespace CommonClass
                 serialPort.Close();
             return true;
         }
-        [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
         /// <summary>
         /// This function only use to LCM960 firmware update
         /// </summary>
-        public bool LCM960DownloadCompoundWord(SerialPort serialPort, string COMName, int BaudRate, byte[] VFDWriteBuff, int DownloadSize, ProgressBar FUprogressBar, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool unicflag, byte compounddownloadcmd, double LD960Firmv, double LCM960Firmv)
+        public bool LCM960DownloadCompoundWord(SerialPort serialPort, string COMName, int BaudRate, byte[] VFDWriteBuff, int DownloadSize, ProgressBar FUprogressBar, bool unicflag, byte compounddownloadcmd, double LD960Firmv, double LCM960Firmv)
         {
             int i, j;
             byte[] Cmd_DownloadBuff = new byte[4];
@@ -1853,8 +1815,7 @@ namespace CommonClass
             if (serialPort.IsOpen)
                 serialPort.Close();
         }
-        [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
-        private bool CheckComPort(SerialPort serialPort, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool ClosePort)
+        private bool CheckComPort(SerialPort serialPort, bool ClosePort)
         {
             // Probes the port by opening it and draining any input. When ClosePort is true, the
             // port is closed again so the caller can Open it afresh. Every caller passes true, and
@@ -1893,8 +1854,7 @@ namespace CommonClass
                 return false;
             }
         }
-        [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
-        public bool CheckComPortBuffSize(SerialPort serialPort, int BuffSize, int TimeOut, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool Show)
+        public bool CheckComPortBuffSize(SerialPort serialPort, int BuffSize, int TimeOut, bool Show)
         {
             //Check if printer has buffersize data to transfer with time out 
             int timer1;
@@ -1913,7 +1873,6 @@ namespace CommonClass
 
             return false;
         }
-        [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
         public bool ClearComPortBuff(SerialPort serialPort)
         {
             // Reads and discards whatever is waiting. It always returns true.
@@ -1927,15 +1886,13 @@ namespace CommonClass
             }
             return true;
         }
-        [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
         private bool ComPortWrite(SerialPort serialPort, byte[] Buff, int Offset, int BuffSize)
         {
             serialPort.Write(Buff, Offset, BuffSize);
             while (serialPort.BytesToWrite != 0) ;
             return true;
         }
-        [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
-        private bool Change115200(SerialPort serialPort, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool ShowMessage, int TimeOut)
+        private bool Change115200(SerialPort serialPort, bool ShowMessage, int TimeOut)
         {
             // 1C '>' 3 asks the display to restart at 115200. Any reply at the old rate is
             // discarded before the port is reopened at the new rate.
@@ -2004,8 +1961,7 @@ namespace CommonClass
             }
             return true;
         }
-        [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
-        private bool ChangeDef(SerialPort serialPort, string COMName, int BaudRate, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool ShowMessage, int TimeOut)
+        private bool ChangeDef(SerialPort serialPort, string COMName, int BaudRate, bool ShowMessage, int TimeOut)
         {
             byte[] Cmd_restartbuff = new byte[3];
             Cmd_restartbuff[0] = 0x1C;
@@ -2080,7 +2036,6 @@ namespace CommonClass
 
             return true;
         }
-        [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
         public bool Send1B40(SerialPort serialPort, string COMName, int BaudRate)
         {
             int i32BuffSize;
@@ -2122,7 +2077,6 @@ namespace CommonClass
                 serialPort.Close();
             return true;
         }
-        [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
         public bool SendText(SerialPort serialPort, string COMName, int BaudRate, string Text)
         {
             // Text holds two hex digits per byte; anything that is not hex is not sent.
@@ -2145,7 +2099,6 @@ namespace CommonClass
             ExitFunction(serialPort);
             return true;
         }
-        [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
         public bool ImageFilePreview(SerialPort serialPort, string COMName, int BaudRate, ProgressBar SGprogressBar, byte[] VFDWriteBuff)
         {
             // A preview sends one 1280-byte image, one progress step per byte.
@@ -2204,7 +2157,6 @@ namespace CommonClass
                 serialPort.Close();
             return true;
         }
-        [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
         public bool ImageDowGraToVFD(SerialPort serialPort, string COMName, int BaudRate, int ScrollingSpeed, ProgressBar SGprogressBar, byte[] VFDWriteBuff)
         {
             // Progress covers two 1280-byte passes: the image and then a zero-filled image.
@@ -2276,7 +2228,6 @@ namespace CommonClass
                 serialPort.Close();
             return true;
         }
-        [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
         public bool ImageListDowGraToVFD(SerialPort serialPort, string COMName, int BaudRate, int Count, ProgressBar SGprogressBar, byte[] VFDWriteBuff)
         {
             // Each image is 10240 bits, which is 1280 bytes, sent one byte per progress step. For
@@ -2366,7 +2317,6 @@ namespace CommonClass
                 serialPort.Close();
             return true;
         }
-        [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
         public bool ShowGraEnt(SerialPort serialPort, string COMName, int BaudRate, int ShowGraScr, int GrapSpd, int GrapNo)
         {
             byte[] Show_Ent = new byte[5];
@@ -2425,11 +2375,10 @@ namespace CommonClass
             return true;
 
         }
-        [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)]
         /// <summary>
         /// This function for image file and image download to vfd use
         /// </summary>
-        private bool Send960ImageData(SerialPort serialPort, byte[] VFDWriteBuff, ProgressBar SGprogressBar, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)] bool Check)
+        private bool Send960ImageData(SerialPort serialPort, byte[] VFDWriteBuff, ProgressBar SGprogressBar, bool Check)
         {
             // Sends exactly 1280 bytes one at a time, advancing the progress bar by one per byte.
             // The bar's maximum must leave room for that.

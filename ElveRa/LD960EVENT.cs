@@ -17,7 +17,6 @@ using Displaymodule;
 
 using System.IO;
 using System.Resources;
-using System.Runtime.InteropServices;
 
 namespace ElveRa
 {
@@ -83,7 +82,6 @@ namespace ElveRa
         /// get a fixed compound word and command list plus a sorted name list. Returns false on any
         /// device or port failure, after showing a message.
         /// </summary>
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool LoadCodepageList()
         {
             BasicSetting.Reload.Enabled = false;
@@ -317,7 +315,6 @@ namespace ElveRa
         /// mode ID in its first byte. Returns false if the read fails, the list is empty, or the
         /// selection cannot be set.
         /// </summary>
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool LoadCommandList()
         {
             AdvancedSetting.Command.Items.Clear();
