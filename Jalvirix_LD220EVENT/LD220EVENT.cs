@@ -42,42 +42,39 @@ namespace Jalvirix_LD220EVENT
         public bool LoadCodepageList()
         {
             byte[] bytes;
-            byte[] buffer2 = null;
+            byte[] getselectdata = null;
             int index;
             int i;
-            int num3;
+            int j;
             string text = "";
-            // The port speed is 9600 (0x2580), or 19200 (0x4B00) only when the baud drop-down is
-            // at index 1.
-            int num4 = 0x2580;
+            // The port speed is 9600, or 19200 only when the baud drop-down is at index 1.
+            int baudrate = 9600;
             if (this.ConnectSet.Baud.SelectedIndex != 1)
             {
-                num4 = 0x2580;
+                baudrate = 9600;
             }
             else
             {
-                num4 = 0x4b00;
+                baudrate = 19200;
             }
-            int num5 = num4;
             try
             {
                 this.CommandSetting.Reload.Enabled = false;
-                // 0x3E8 is 1000, passed as the third argument to every device query.
-                if (!this.LD220Display.getFirmwareversion(this.ConnectSet.ComPort.Text, num5, 0x3e8))
+                if (!this.LD220Display.getFirmwareversion(this.ConnectSet.ComPort.Text, baudrate, 1000))
                 {
                     MessageBox.Show("Fail to confirm device,please check the baudrate or device state and click obtain setting again.");
                     this.CommandSetting.Reload.Enabled = true;
                     return false;
                 }
-                // Firmware 7700 (0x1E14) and up reports its code pages itself; older firmware gets
+                // Firmware 7700 and up reports its code pages itself; older firmware gets
                 // a fixed list below.
-                if (this.LD220Display.version >= 0x1e14)
+                if (this.LD220Display.version >= 7700)
                 {
-                    this.LD220Display.getCodepagelist(this.ConnectSet.ComPort.Text, num5, 0x3e8);
-                    this.LD220Display.clear(this.ConnectSet.ComPort.Text, num5);
-                    // Firmware below 150000 (0x249F0) cannot report command modes, so a fixed list
+                    this.LD220Display.getCodepagelist(this.ConnectSet.ComPort.Text, baudrate, 1000);
+                    this.LD220Display.clear(this.ConnectSet.ComPort.Text, baudrate);
+                    // Firmware below 150000 cannot report command modes, so a fixed list
                     // is used with index 1 ("EPSON (Default)") selected.
-                    if (this.LD220Display.version < 0x249f0)
+                    if (this.LD220Display.version < 150000)
                     {
                         this.CommandSetting.Command.Items.Clear();
                         this.CommandSetting.Command.Items.AddRange(new object[] { "LD220", "EPSON (Default)", "UTC-Standard", "UTC-Enchange", "AEDEX", "ADM788", "DSP800", "CD5220", "EMAX", "Logic Control" });
@@ -114,7 +111,7 @@ namespace Jalvirix_LD220EVENT
             this.CommandSetting.Reload.Enabled = true;
             this.CommandSetting.Ifont.Items.Clear();
             int version = this.LD220Display.version;
-            if (version >= 0x1e14)
+            if (version >= 7700)
             {
                 // With an empty code page list nothing can be shown, so the load stops here and
                 // leaves the drop-down empty.
@@ -124,7 +121,7 @@ namespace Jalvirix_LD220EVENT
                     this.CommandSetting.Reload.Enabled = true;
                     return false;
                 }
-                string str3 = "";
+                string firstname = "";
                 List<string> list = new List<string>();
                 for (index = 0; index < this.LD220Display.codepagelistdata.Count; index++)
                 {
@@ -137,20 +134,20 @@ namespace Jalvirix_LD220EVENT
                     {
                         // The scan starts at 1 so the id byte is never read as a carriage return.
                         // If no CR (13) is found, i stays 0.
-                        for (num3 = 1; num3 < bytes.Length; num3++)
+                        for (j = 1; j < bytes.Length; j++)
                         {
-                            if (bytes[num3] == 13)
+                            if (bytes[j] == 13)
                             {
-                                i = num3;
+                                i = j;
                                 break;
                             }
                         }
                         // The last record holds the device's current selection and is compared by
-                        // id byte only. buffer2 is set only on this path, so it stays null for
+                        // id byte only. getselectdata is set only on this path, so it stays null for
                         // older firmware.
-                        if (version >= 0x249f0)
+                        if (version >= 150000)
                         {
-                            buffer2 = this.LD220Display.codepagelistdata[this.LD220Display.codepagelistdata.Count - 1];
+                            getselectdata = this.LD220Display.codepagelistdata[this.LD220Display.codepagelistdata.Count - 1];
                             // The text runs from the CR to the byte before the end. For 10 bytes
                             // with CR at 4, that is bytes 4 to 8. With no CR it starts at byte 0.
                             text = System.Text.Encoding.ASCII.GetString(bytes, i, (bytes.Length - i) - 1);
@@ -180,11 +177,11 @@ namespace Jalvirix_LD220EVENT
                     }
                     // For older firmware the first record is held back and placed at the top. The
                     // remaining non-empty names are sorted below it.
-                    if (version < 0x249f0)
+                    if (version < 150000)
                     {
                         if (index == 0)
                         {
-                            str3 = text;
+                            firstname = text;
                         }
                         else if (text != "")
                         {
@@ -200,17 +197,17 @@ namespace Jalvirix_LD220EVENT
                         // The final record is itself the selection marker, so it never moves the
                         // selection. A later record with the same id byte replaces an earlier
                         // match.
-                        if ((bytes[0] == buffer2[0]) && (index != (this.LD220Display.codepagelistdata.Count - 1)))
+                        if ((bytes[0] == getselectdata[0]) && (index != (this.LD220Display.codepagelistdata.Count - 1)))
                         {
                             this.CommandSetting.Ifont.SelectedIndex = this.CommandSetting.Ifont.Items.Count - 1;
                         }
                     }
                 }
                 // The held-back first record is listed and selected even when no other record is.
-                if (buffer2 == null)
+                if (getselectdata == null)
                 {
                     list.Sort();
-                    this.CommandSetting.Ifont.Items.Add(str3);
+                    this.CommandSetting.Ifont.Items.Add(firstname);
                     for (i = 0; i < list.Count; i++)
                     {
                         this.CommandSetting.Ifont.Items.Add(list[i]);
@@ -220,9 +217,9 @@ namespace Jalvirix_LD220EVENT
             }
             else
             {
-                // Firmware 7000 to 7100 (0x1B58 to 0x1BBC), inclusive, gets the shorter 26-entry
+                // Firmware 7000 to 7100, inclusive, gets the shorter 26-entry
                 // list. All other firmware below 7700 gets the 36-entry list.
-                if ((version >= 0x1b58) && (version <= 0x1bbc))
+                if ((version >= 7000) && (version <= 7100))
                 {
                     this.CommandSetting.Ifont.Items.AddRange(new object[] { 
                         "US English [CP-437](Default)", "Int'l English [CP-1252]", "Bosnia [CP-852]", "Bulgaria [CP-1252]", "Czech [CP-1252]", "Danish [CP-1252]", "Dutch [CP-1252]", "Finnish [CP-1252]", "French [CP-1252]", "German [CP-1252]", 
@@ -252,23 +249,22 @@ namespace Jalvirix_LD220EVENT
         public bool LoadCommandList()
         {
             this.CommandSetting.Command.Items.Clear();
-            int num2 = 0x2580;
+            int baudrate = 9600;
             // Here any baud index other than 0 selects 19200, which differs from the index test in
             // LoadCodepageList.
             if (this.ConnectSet.Baud.SelectedIndex != 0)
             {
-                num2 = 0x4b00;
+                baudrate = 19200;
             }
             else
             {
-                num2 = 0x2580;
+                baudrate = 9600;
             }
-            int num3 = num2;
             try
             {
                 // Port errors here show a message and return false with the drop-down already
                 // cleared.
-                if (!this.LD220Display.getCommandmodelist(this.ConnectSet.ComPort.Text, num3, 0x3e8))
+                if (!this.LD220Display.getCommandmodelist(this.ConnectSet.ComPort.Text, baudrate, 1000))
                 {
                     MessageBox.Show("Fail to get command mode info.");
                     return false;
@@ -303,7 +299,7 @@ namespace Jalvirix_LD220EVENT
             {
                 // The last record is the current-mode marker and is not listed. One record gives
                 // an empty list, and zero records return false.
-                byte[] array = this.LD220Display.commandmodelistdata[this.LD220Display.commandmodelistdata.Count - 1];
+                byte[] getcommandselectdata = this.LD220Display.commandmodelistdata[this.LD220Display.commandmodelistdata.Count - 1];
                 for (int i = 0; i < (this.LD220Display.commandmodelistdata.Count - 1); i++)
                 {
                     byte[] bytes = this.LD220Display.commandmodelistdata[i];
@@ -321,7 +317,7 @@ namespace Jalvirix_LD220EVENT
                     this.CommandSetting.Command.Items.Add(str);
                     // Byte 0 of a record that is too short still has to exist here, or indexing
                     // throws outside the catch.
-                    if (bytes[0] == array[0])
+                    if (bytes[0] == getcommandselectdata[0])
                     {
                         try
                         {
