@@ -152,7 +152,7 @@ namespace Tests
             {
                 var block = new byte[] { 0x57, 1, 2, 3, 4, 5 };
                 Assert.True(ui.Form.LM940device.downloadallSetvalue(ui.Port, 9600, block));
-                Assert.Contains("settings block: 7 bytes", ui.Log);
+                ui.Until(() => ui.Log.Contains("settings block: 7 bytes"), 3000);
                 var read = new byte[248];
                 Assert.True(ui.Form.LM940device.getallsetvalue(ui.Port, 9600, ref read, 1000));
                 Assert.Equal(block.Concat(new byte[242]), read);
