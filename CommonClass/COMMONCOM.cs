@@ -65,15 +65,15 @@ namespace CommonClass
                 serialPort.Read(buff, 0, i32BuffSize);
             }
             // Waits until the driver has sent all three bytes before timing the reply, so the
-            // 200-unit window starts after transmission.
+            // 200 ms window starts after transmission.
             serialPort.Write(Cmd_CheckSerialNumberBuff, 0, 3);
             while (serialPort.BytesToWrite != 0) ;
 
 
             bool received = false;
             int timer1;
-            timer1 = Module1.clock();
-            while ((Module1.clock() - timer1) <= 200)
+            timer1 = Environment.TickCount;
+            while ((Environment.TickCount - timer1) <= 200)
             {
                 // DoEvents lets the form repaint during the wait. UI events can therefore run in
                 // the middle of this call.
@@ -150,8 +150,8 @@ namespace CommonClass
 
             bool received = false;
             int timer1;
-            timer1 = Module1.clock();
-            while ((Module1.clock() - timer1) <= 200)
+            timer1 = Environment.TickCount;
+            while ((Environment.TickCount - timer1) <= 200)
             {
                 Application.DoEvents();
                 // This variant expects an 18-byte reply.
@@ -229,10 +229,10 @@ namespace CommonClass
 
             bool received = false;
             int timer1;
-            timer1 = Module1.clock();
-            // Allows up to 2000 clock units for the 5-byte version reply. If it does not arrive,
+            timer1 = Environment.TickCount;
+            // Allows up to 2000 ms for the 5-byte version reply. If it does not arrive,
             // false is returned and *version is left untouched.
-            while ((Module1.clock() - timer1) <= 2000)
+            while ((Environment.TickCount - timer1) <= 2000)
             {
                 Application.DoEvents();
                 if (serialPort.BytesToRead >= 5)
@@ -308,8 +308,8 @@ namespace CommonClass
 
             bool received = false;
             int timer1;
-            timer1 = Module1.clock();
-            while ((Module1.clock() - timer1) <= 3000)
+            timer1 = Environment.TickCount;
+            while ((Environment.TickCount - timer1) <= 3000)
             {
                 Application.DoEvents();
                 if (serialPort.BytesToRead >= 127)
@@ -390,8 +390,8 @@ namespace CommonClass
 
             bool received = false;
             int timer1;
-            timer1 = Module1.clock();
-            while ((Module1.clock() - timer1) <= 3000)
+            timer1 = Environment.TickCount;
+            while ((Environment.TickCount - timer1) <= 3000)
             {
                 Application.DoEvents();
                 if (serialPort.BytesToRead >= 157)
@@ -492,8 +492,8 @@ namespace CommonClass
 
             bool received = false;
             int timer1;
-            timer1 = Module1.clock();
-            while ((Module1.clock() - timer1) <= 3000)
+            timer1 = Environment.TickCount;
+            while ((Environment.TickCount - timer1) <= 3000)
             {
                 Application.DoEvents();
                 if (serialPort.BytesToRead >= 6)
@@ -526,8 +526,8 @@ namespace CommonClass
             {
                 bool received2 = false;
                 int timer2;
-                timer2 = Module1.clock();
-                while ((Module1.clock() - timer2) <= 3000)
+                timer2 = Environment.TickCount;
+                while ((Environment.TickCount - timer2) <= 3000)
                 {
                     Application.DoEvents();
                     if (serialPort.BytesToRead >= 109)
@@ -548,8 +548,8 @@ namespace CommonClass
             {
                 bool received3 = false;
                 int timer3;
-                timer3 = Module1.clock();
-                while ((Module1.clock() - timer3) <= 3000)
+                timer3 = Environment.TickCount;
+                while ((Environment.TickCount - timer3) <= 3000)
                 {
                     Application.DoEvents();
                     if (serialPort.BytesToRead >= 248)
@@ -680,8 +680,8 @@ namespace CommonClass
 
             bool received = false;
             int timer1;
-            timer1 = Module1.clock();
-            while ((Module1.clock() - timer1) <= 3000)
+            timer1 = Environment.TickCount;
+            while ((Environment.TickCount - timer1) <= 3000)
             {
                 Application.DoEvents();
                 if (serialPort.BytesToRead >= 6)
@@ -813,8 +813,8 @@ namespace CommonClass
             // empty string is returned.
             bool received = false;
             int timer1;
-            timer1 = Module1.clock();
-            while ((Module1.clock() - timer1) <= 3000)
+            timer1 = Environment.TickCount;
+            while ((Environment.TickCount - timer1) <= 3000)
             {
                 Application.DoEvents();
                 if (serialPort.BytesToRead >= 8)
@@ -911,8 +911,8 @@ namespace CommonClass
 
             bool received = false;
             int timer1;
-            timer1 = Module1.clock();
-            while ((Module1.clock() - timer1) <= 20000)
+            timer1 = Environment.TickCount;
+            while ((Environment.TickCount - timer1) <= 20000)
             {
                 Application.DoEvents();
                 if (serialPort.BytesToRead >= 1)
@@ -962,10 +962,10 @@ namespace CommonClass
                     if (j == 256)
                     {
                         int timer2;
-                        timer2 = Module1.clock();
+                        timer2 = Environment.TickCount;
                         do
                         {
-                            if ((Module1.clock() - timer2) > 15000)
+                            if ((Environment.TickCount - timer2) > 15000)
                             {
                                 ChangeDef(serialPort, COMName, BaudRate, false, 0);
                                 if (serialPort.IsOpen)
@@ -996,7 +996,7 @@ namespace CommonClass
                     }
                 }
             }
-            // Switching back to the normal baud rate must be answered within 15000 clock units. If
+            // Switching back to the normal baud rate must be answered within 15000 ms. If
             // it is not, the call reports failure even though all blocks were sent.
             if (!ChangeDef(serialPort, COMName, BaudRate, true, 15000))
             {
@@ -1063,8 +1063,8 @@ namespace CommonClass
             } while (i != 2);
             bool received = false;
             int timer1;
-            timer1 = Module1.clock();
-            while ((Module1.clock() - timer1) <= 20000)
+            timer1 = Environment.TickCount;
+            while ((Environment.TickCount - timer1) <= 20000)
             {
                 Application.DoEvents();
                 if (serialPort.BytesToRead >= 1)
@@ -1099,10 +1099,10 @@ namespace CommonClass
                     serialPort.Write(VFDWriteBuff, l * 256, 256);
                     while (serialPort.BytesToWrite != 0) ;
                     int timer2;
-                    timer2 = Module1.clock();
+                    timer2 = Environment.TickCount;
                     do
                     {
-                        if ((Module1.clock() - timer2) > 15000)
+                        if ((Environment.TickCount - timer2) > 15000)
                         {
                             if (serialPort.IsOpen)
                                 serialPort.Close();
@@ -1194,8 +1194,8 @@ namespace CommonClass
 
                 bool received = false;
                 int timer1;
-                timer1 = Module1.clock();
-                while ((Module1.clock() - timer1) <= 20000)
+                timer1 = Environment.TickCount;
+                while ((Environment.TickCount - timer1) <= 20000)
                 {
                     Application.DoEvents();
                     if (serialPort.BytesToRead >= 1)
@@ -1220,8 +1220,8 @@ namespace CommonClass
 
                 bool received = false;
                 int timer1;
-                timer1 = Module1.clock();
-                while ((Module1.clock() - timer1) <= 20000)
+                timer1 = Environment.TickCount;
+                while ((Environment.TickCount - timer1) <= 20000)
                 {
                     Application.DoEvents();
                     if (serialPort.BytesToRead >= 1)
@@ -1241,8 +1241,8 @@ namespace CommonClass
             // after it are drained.
             bool received2 = false;
             int timer2;
-            timer2 = Module1.clock();
-            while ((Module1.clock() - timer2) <= 20000)
+            timer2 = Environment.TickCount;
+            while ((Environment.TickCount - timer2) <= 20000)
             {
                 Application.DoEvents();
                 if (serialPort.BytesToRead >= 1)
@@ -1277,7 +1277,7 @@ namespace CommonClass
                     serialPort.Write(VFDWriteBuff, l * 256, 256);
                     while (serialPort.BytesToWrite != 0) ;
 
-                    // Each block must be acknowledged within 15000 clock units or the download
+                    // Each block must be acknowledged within 15000 ms or the download
                     // stops. A reply byte other than 0xAA does not stop it; the progress bar just
                     // does not step for that block.
                     if (!CheckComPortBuffSize(serialPort, 1, 15000, true))
@@ -1368,8 +1368,8 @@ namespace CommonClass
 
             bool received = false;
             int timer1;
-            timer1 = Module1.clock();
-            while ((Module1.clock() - timer1) <= 20000)
+            timer1 = Environment.TickCount;
+            while ((Environment.TickCount - timer1) <= 20000)
             {
                 Application.DoEvents();
                 if (serialPort.BytesToRead >= 1)
@@ -1410,15 +1410,15 @@ namespace CommonClass
                     serialPort.Write(VFDWriteBuff, i, j);
                     while (serialPort.BytesToWrite != 0) ;
                     FUprogressBar.Value = FUprogressBar.Value + j;
-                    // Full 256-byte blocks wait up to 8000 clock units for an acknowledge whose
+                    // Full 256-byte blocks wait up to 8000 ms for an acknowledge whose
                     // first byte must be 0xAA.
                     if (j == 256)
                     {
                         int timer2;
-                        timer2 = Module1.clock();
+                        timer2 = Environment.TickCount;
                         do
                         {
-                            if ((Module1.clock() - timer2) > 8000)
+                            if ((Environment.TickCount - timer2) > 8000)
                             {
                                 ChangeDef(serialPort, COMName, BaudRate, false, 0);
                                 if (serialPort.IsOpen)
@@ -1527,8 +1527,8 @@ namespace CommonClass
 
                 bool received = false;
                 int timer1;
-                timer1 = Module1.clock();
-                while ((Module1.clock() - timer1) <= 40000)
+                timer1 = Environment.TickCount;
+                while ((Environment.TickCount - timer1) <= 40000)
                 {
                     Application.DoEvents();
                     if (serialPort.BytesToRead >= 1)
@@ -1550,8 +1550,8 @@ namespace CommonClass
 
             bool received2 = false;
             int timer2;
-            timer2 = Module1.clock();
-            while ((Module1.clock() - timer2) <= 40000)
+            timer2 = Environment.TickCount;
+            while ((Environment.TickCount - timer2) <= 40000)
             {
                 Application.DoEvents();
                 if (serialPort.BytesToRead >= 1)
@@ -1586,10 +1586,10 @@ namespace CommonClass
                 serialPort.Write(VFDWriteBuff, i, 256);
                 while (serialPort.BytesToWrite != 0) ;
                 int timer3;
-                timer3 = Module1.clock();
+                timer3 = Environment.TickCount;
                 do
                 {
-                    if ((Module1.clock() - timer3) > 15000)
+                    if ((Environment.TickCount - timer3) > 15000)
                     {
                         serialPort.BaudRate = DefBaudRate;
                         if (serialPort.IsOpen)
@@ -1674,8 +1674,8 @@ namespace CommonClass
                 while (serialPort.BytesToWrite != 0) ;
                 bool received = false;
                 int timer1;
-                timer1 = Module1.clock();
-                while ((Module1.clock() - timer1) <= 3000)
+                timer1 = Environment.TickCount;
+                while ((Environment.TickCount - timer1) <= 3000)
                 {
                     Application.DoEvents();
                     if (serialPort.BytesToRead >= 1)
@@ -1709,8 +1709,8 @@ namespace CommonClass
                 while (serialPort.BytesToWrite != 0) ;
                 bool received = false;
                 int timer2;
-                timer2 = Module1.clock();
-                while ((Module1.clock() - timer2) <= 3000)
+                timer2 = Environment.TickCount;
+                while ((Environment.TickCount - timer2) <= 3000)
                 {
                     Application.DoEvents();
                     if (serialPort.BytesToRead >= 1)
@@ -1732,12 +1732,12 @@ namespace CommonClass
                     }
                 }
             }
-            // The display must signal ready within 2000 clock units. Its reply is drained before
+            // The display must signal ready within 2000 ms. Its reply is drained before
             // the first block.
             bool received3 = false;
             int timer;
-            timer = Module1.clock();
-            while ((Module1.clock() - timer) <= 2000)
+            timer = Environment.TickCount;
+            while ((Environment.TickCount - timer) <= 2000)
             {
                 Application.DoEvents();
                 if (serialPort.BytesToRead >= 1)
@@ -1764,7 +1764,7 @@ namespace CommonClass
             do
             {
                 ComPortWrite(serialPort, VFDWriteBuff, i, 256);
-                // A block with no reply within 2000 clock units stops the download and shows a
+                // A block with no reply within 2000 ms stops the download and shows a
                 // message, unlike the other downloads, which fail silently.
                 if (!CheckComPortBuffSize(serialPort, 1, 2000, true))
                 {
@@ -1858,11 +1858,11 @@ namespace CommonClass
         {
             //Check if printer has buffersize data to transfer with time out 
             int timer1;
-            timer1 = Module1.clock();
-            // Returns as soon as BuffSize bytes are waiting, or returns false once TimeOut clock
-            // units have passed. DoEvents keeps the form responsive, so UI events can run while
+            timer1 = Environment.TickCount;
+            // Returns as soon as BuffSize bytes are waiting, or returns false once TimeOut ms
+            // have passed. DoEvents keeps the form responsive, so UI events can run while
             // this waits.
-            while ((Module1.clock() - timer1) <= TimeOut)
+            while ((Environment.TickCount - timer1) <= TimeOut)
             {
                 Application.DoEvents();
                 if (serialPort.BytesToRead >= BuffSize)
@@ -1909,8 +1909,8 @@ namespace CommonClass
             int timer2;
             bool received = false;
 
-            timer1 = Module1.clock();
-            while ((Module1.clock() - timer1) <= TimeOut)
+            timer1 = Environment.TickCount;
+            while ((Environment.TickCount - timer1) <= TimeOut)
             {
                 Application.DoEvents();
                 if (serialPort.BytesToRead >= 1)
@@ -1920,7 +1920,7 @@ namespace CommonClass
                     break;
                 }
             }
-            // When nothing arrives at the old rate, the wait at 115200 is cut to 1000 clock units
+            // When nothing arrives at the old rate, the wait at 115200 is cut to 1000 ms
             // instead of repeating the full timeout.
             if (!received)
                 TimeOut = 1000;
@@ -1937,8 +1937,8 @@ namespace CommonClass
             serialPort.BaudRate = 115200;
             serialPort.Open();
             received = false;
-            timer2 = Module1.clock();
-            while ((Module1.clock() - timer2) <= TimeOut)
+            timer2 = Environment.TickCount;
+            while ((Environment.TickCount - timer2) <= TimeOut)
             {
                 Application.DoEvents();
                 if (serialPort.BytesToRead >= 1)
@@ -1977,8 +1977,8 @@ namespace CommonClass
             int timer1;
             int timer2;
             bool received = false;
-            timer1 = Module1.clock();
-            while ((Module1.clock() - timer1) <= TimeOut)
+            timer1 = Environment.TickCount;
+            while ((Environment.TickCount - timer1) <= TimeOut)
             {
                 Application.DoEvents();
                 if (serialPort.BytesToRead >= 1)
@@ -2013,8 +2013,8 @@ namespace CommonClass
             serialPort.Open();
 
             received = false;
-            timer2 = Module1.clock();
-            while ((Module1.clock() - timer2) <= TimeOut)
+            timer2 = Environment.TickCount;
+            while ((Environment.TickCount - timer2) <= TimeOut)
             {
                 Application.DoEvents();
                 if (serialPort.BytesToRead >= 1)
@@ -2390,15 +2390,15 @@ namespace CommonClass
                 while (serialPort.BytesToWrite != 0) ;
                 SGprogressBar.Value = SGprogressBar.Value + 1;
                 // When Check is set, every 256th byte (i = 255, 511, ..., 1279) waits up to 6000
-                // clock units for a reply whose first byte is 0xAA, which gives five acknowledges
+                // ms for a reply whose first byte is 0xAA, which gives five acknowledges
                 // per image. A preview passes false and sends the data without waiting.
                 if ((i % 256 == 255) && (Check))
                 {
                     int timer1;
-                    timer1 = Module1.clock();
+                    timer1 = Environment.TickCount;
                     do
                     {
-                        if ((Module1.clock() - timer1) > 6000)
+                        if ((Environment.TickCount - timer1) > 6000)
                         {
                             return false;
                         }
