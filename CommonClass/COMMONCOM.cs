@@ -1899,7 +1899,7 @@ namespace CommonClass
             byte[] Cmd_restartbuff = new byte[3];
             Cmd_restartbuff[0] = 0x1C;
             Cmd_restartbuff[1] = (byte)'>';
-            Cmd_restartbuff[2] = (byte)3;
+            Cmd_restartbuff[2] = 3;
             serialPort.Write(Cmd_restartbuff, 0, 3);
             while (serialPort.BytesToWrite != 0) ;
 
@@ -1968,7 +1968,7 @@ namespace CommonClass
             Cmd_restartbuff[1] = (byte)'>';
             // 1C '>' 4 asks the display to return to its normal rate. The port is reopened at 9600
             // or 19200, chosen from BaudRate as everywhere else.
-            Cmd_restartbuff[2] = (byte)4;
+            Cmd_restartbuff[2] = 4;
 
             serialPort.Write(Cmd_restartbuff, 0, 3);
             while (serialPort.BytesToWrite != 0) ;
@@ -2105,7 +2105,7 @@ namespace CommonClass
             SGprogressBar.Maximum = 1280;
             SGprogressBar.Value = 0;
             byte[] Imagefile = new byte[3];
-            Imagefile[0] = (byte)(28);
+            Imagefile[0] = 28;
             Imagefile[1] = (byte)('7');
             Imagefile[2] = 13;
 
@@ -2163,7 +2163,7 @@ namespace CommonClass
             SGprogressBar.Maximum = 2560;
             SGprogressBar.Value = 0;
             byte[] ImageDowGra = new byte[3];
-            ImageDowGra[0] = (byte)(28);
+            ImageDowGra[0] = 28;
             ImageDowGra[1] = (byte)'8';
             ImageDowGra[2] = (byte)ScrollingSpeed;
 
@@ -2236,9 +2236,9 @@ namespace CommonClass
             SGprogressBar.Value = 0;
             byte[] ImageListDowGra = new byte[4];
             byte[] ImageDownLoad = new byte[1280];
-            ImageListDowGra[0] = (byte)(28);
+            ImageListDowGra[0] = 28;
             ImageListDowGra[1] = (byte)(':');
-            ImageListDowGra[3] = (byte)(255);
+            ImageListDowGra[3] = 255;
             serialPort.PortName = COMName;
             if (BaudRate == 0)
             {
@@ -2321,7 +2321,7 @@ namespace CommonClass
         {
             byte[] Show_Ent = new byte[5];
             int i;
-            Show_Ent[0] = (byte)(28);
+            Show_Ent[0] = 28;
             Show_Ent[1] = (byte)';';
             // With scrolling, the command is five bytes long because it carries the speed. Without
             // scrolling, it is four bytes long.
