@@ -28,7 +28,7 @@ public class CloseForm
         this.Form = FORM;
         // Byte 0 is the drag flag, and the ints at offsets 4 and 8 hold the grab point inside the
         // title bar.
-        this.MoveFormCtrl = (MoveForm*)System.Runtime.InteropServices.Marshal.AllocHGlobal(20);
+        this.MoveFormCtrl = (MoveForm*)System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(MoveForm));
         *(sbyte*)this.MoveFormCtrl = 0;
         this.InitializeComponent();
     }
